@@ -1,0 +1,4 @@
+namespace AnimationOrTween
+{
+	public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
+}

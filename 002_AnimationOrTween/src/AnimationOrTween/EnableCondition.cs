@@ -1,0 +1,4 @@
+namespace AnimationOrTween
+{
+	public enum EnableCondition { DoNothing = 0, EnableThenPlay=1 }
+}

@@ -1,0 +1,5 @@
+public enum ChangePosType
+{
+    AtPos,
+    Kickoff
+}

@@ -1,0 +1,6 @@
+public enum GamePadDeadZone
+{
+    Circular,
+    IndependentAxes,
+    None
+}

@@ -1,0 +1,5 @@
+public enum GameType
+{
+    QuickMatch,
+    SeasonMode
+}

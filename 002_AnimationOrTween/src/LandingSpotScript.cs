@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LandingSpotScript : MonoBehaviour 
+{
+	
+	public void ShowPassLocation(Vector3 pos)
+	{
+		renderer.material.color = new Color(1, 1, 1, 1);
+		transform.position = pos;
+		animation.Play();
+	}
+	public void Hide()
+	{
+		animation.Stop();
+		transform.position = new Vector3(1000, 0, 0);
+	}
+
+	void Update()
+	{
+		if (animation.IsPlaying("ThrowLocationAnimation"))
+		{
+			Color c = renderer.material.color;
+			c.a -= 0.038f;
+			renderer.material.color = c;
+		}
+	}
+}

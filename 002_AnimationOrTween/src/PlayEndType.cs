@@ -1,0 +1,9 @@
+public enum PlayEndType
+{
+    OOB,
+    Tackle,
+    Touchdown,
+    Incomplete,
+    MadeFG,
+    Safety
+}

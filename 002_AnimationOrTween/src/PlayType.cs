@@ -1,0 +1,8 @@
+public enum PlayType
+{
+    Run,
+    Pass,
+    FG,
+    Kickoff,
+    Punt
+}

@@ -1,0 +1,6 @@
+public enum QuickMatchType
+{
+    PlayerVsPlayer,
+    PlayerVsAI,
+    CoachMode
+}

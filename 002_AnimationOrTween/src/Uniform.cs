@@ -63,7 +63,7 @@ public class Uniform
 
     private static Dictionary<string, List<Uniform>> loadUniformsFromFileSystem( string path )
     {
-        string[ ] teamDirs = Directory.GetDirectories( path );
+        string[ ] teamDirs = Directory.GetDirectories( path ).OrderBy( d => d ).ToArray( );
         // Team folder names are compared case-insensitively, so lookups by team name can ignore
         // case.
         var uniMap         = new Dictionary<string, List<Uniform>>( teamDirs.Length, StringComparer.InvariantCultureIgnoreCase );
@@ -86,6 +86,7 @@ public class Uniform
         // The extension is lowercased, so ".PNG" is accepted too.
         IEnumerable<string> files = from file in Directory.GetFiles( teamDir )
                                 where ValidExtensions.Contains( Path.GetExtension( file ).ToLower() )
+                                orderby file
                                 select file;
 
         foreach ( string file in files )

@@ -59,6 +59,7 @@ namespace UnityEngine
 		public bool isPlaying { get { return false; } }
 		public bool Play() { return false; }
 		public bool Play(string name) { return false; }
+		public bool IsPlaying(string name) { return false; }
 		public void Stop() { }
 	}
 
@@ -69,6 +70,8 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public bool useGravity = true, isKinematic, detectCollisions = true;
 		public float mass = 1f, drag, angularDrag = 0.05f;
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			if (mode == ForceMode.VelocityChange) velocity += force;
@@ -123,7 +126,9 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public int anisoLevel = 1;
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+		public void Compress(bool highQuality) { }
 	}
 
 	public class Material : Object

@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine's WWW: reads file:// URLs, and posts forms over HTTP through the standard
-// http_proxy setting. The request completes before the constructor returns; a coroutine's yield resumes next frame.
+// http_proxy setting, read at each request. The request completes before the constructor returns; a coroutine's
+// yield on it resumes two frames after the one that made it, so the wait shows as a real request's would.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 
 namespace UnityEngine
@@ -16,9 +18,9 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		public readonly string url;
-		public bool isDone { get { return true; } }
+		readonly int frame = Time.frameCount;
+		public bool isDone { get { return Time.frameCount > frame + 1; } }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
@@ -32,6 +34,7 @@ namespace UnityEngine
 				if (url.StartsWith("file://")) { bytes = File.ReadAllBytes(url.Substring(7)); return; }
 				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
 				if (form != null) request.Content = new FormUrlEncodedContent(form.fields);
+				using HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new WebProxy(Environment.GetEnvironmentVariable("http_proxy")) }) { Timeout = TimeSpan.FromSeconds(10) };
 				HttpResponseMessage response = client.Send(request);
 				bytes = response.Content.ReadAsByteArrayAsync().Result;
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;

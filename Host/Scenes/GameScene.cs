@@ -1,0 +1,10 @@
+namespace Host
+{
+	public static class GameScene
+	{
+		public static void Build()
+		{
+			Kit.Fader();
+		}
+	}
+}

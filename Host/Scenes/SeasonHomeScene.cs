@@ -1,0 +1,10 @@
+namespace Host
+{
+	public static class SeasonHomeScene
+	{
+		public static void Build()
+		{
+			Kit.Fader();
+		}
+	}
+}

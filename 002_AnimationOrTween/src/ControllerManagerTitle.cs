@@ -45,6 +45,8 @@ public class ControllerManagerTitle : MonoBehaviour
 		if(menuState == 4 && GameInput.B_1.GetPressed())
 		{
 			menuState = 1;
+			position = 1;
+			quickMatchInd.transform.localPosition = new Vector3(0, 100f, 0);
 			titleScript.ShowMainMenu();
 		}
 	}

@@ -64,8 +64,8 @@ public class ControllerManagerGame : MonoBehaviour {
             // 0.3 is the default aim sensitivity and applies only until a saved value is loaded
             // below.
             aimSlider.value = 0.3f;
-            if (PersistentData.pd.gameType == PersistentData.gameTypes.QuickMatch && PersistentData.pd.quickMatchType == PersistentData.quickMatchTypes.OnePlayer) {
-                // aimSliderP2 is only assigned in a one-player quick match. In any other mode it
+            if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
+                // aimSliderP2 is only assigned in a two-player quick match. In any other mode it
                 // stays null, and the saved "AimSliderP2" load below and player 2's trigger
                 // handling would then dereference null.
                 aimSliderP2 = sliderP2.GetComponent<UISlider>();
@@ -156,9 +156,9 @@ public class ControllerManagerGame : MonoBehaviour {
             }
             else {
                 menuPlayer = 1;
-                // "CLOSE" labels and per-player names appear only in a one-player quick match,
+                // "CLOSE" labels and per-player names appear only in a two-player quick match,
                 // where each pad has its own menu owner.
-                if (PersistentData.pd.gameType == PersistentData.gameTypes.QuickMatch && PersistentData.pd.quickMatchType == PersistentData.quickMatchTypes.OnePlayer) {
+                if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
                     menuPlayerInd.text = "1P CLOSE";
                     hudScript.SetNamesAndNumbers();
                 }
@@ -176,7 +176,7 @@ public class ControllerManagerGame : MonoBehaviour {
             }
             else {
                 menuPlayer = 2;
-                if (PersistentData.pd.gameType == PersistentData.gameTypes.QuickMatch && PersistentData.pd.quickMatchType == PersistentData.quickMatchTypes.OnePlayer) {
+                if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
                     menuPlayerInd.text = "2P CLOSE";
                     hudScript.SetNamesAndNumbersP2();
                 }
@@ -653,8 +653,8 @@ public class ControllerManagerGame : MonoBehaviour {
             // When no menu or play screen is up, B lets the offensive side open audibles and Y
             // opens hot routes. userOnOffense decides which pad is the offense.
             if (GameInput.B_1.GetPressed() && audibleBtn.activeInHierarchy && mainScript.userOnOffense) {
-                if (PersistentData.pd.quickMatchType == PersistentData.quickMatchTypes.OnePlayer) {
-                    // In one-player mode the audible panel is moved under that player's play
+                if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
+                    // In two-player mode the audible panel is moved under that player's play
                     // frame. Player 2's branch below always does this.
                     audibleScript.audibleBG.transform.localPosition = new Vector3(playScript.playsUIFrame.transform.localPosition.x, -29, 0);
                 }
@@ -714,7 +714,7 @@ public class ControllerManagerGame : MonoBehaviour {
                         hotRouteScript.ShowRoutesOnRec(4);
                     }
                 }
-                else if (PersistentData.pd.quickMatchType == PersistentData.quickMatchTypes.OnePlayer) {
+                else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
                     if (hotRouteScript.hotRoutesHolder.activeInHierarchy){
                         if (GameInput.Horizontal_2.GetAxis() < -0.5f){
                             hotRouteScript.SelectHotRoute(0);

@@ -59,7 +59,7 @@ public class ControllerManagerTeamSelect : MonoBehaviour
 			float hAxis = GameInput.Horizontal_1.GetAxis();
 			
 			// When the second team is being picked in PvP, the second pad steers.
-			if(teamSelectScript.selectingTeam == 2 && PersistentData.pd.quickMatchType == QuickMatchType.PvP)
+			if(teamSelectScript.selectingTeam == 2 && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 			{
 				vAxis = GameInput.Vertical_2.GetAxis();
 				hAxis = GameInput.Horizontal_2.GetAxis();
@@ -91,7 +91,7 @@ public class ControllerManagerTeamSelect : MonoBehaviour
 		if(GameInput.A_1.GetPressed())
 		{				
 			//Disable decision for Player 1 in VS Comp Mode
-			if(!(menuState == 2 && PersistentData.pd.quickMatchType == QuickMatchType.PvP))
+			if(!(menuState == 2 && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer))
 			{
 				//Update the players choices
 				teamSelectScript.SetTeamChoice();			
@@ -142,7 +142,7 @@ public class ControllerManagerTeamSelect : MonoBehaviour
 		//Decision maker for Player 2
 		if(GameInput.A_2.GetPressed())
 		{
-			if(teamSelectScript.selectingTeam == 2 || PersistentData.pd.quickMatchType == QuickMatchType.PvP)
+			if(teamSelectScript.selectingTeam == 2 && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 			{
 				// The second pad cannot confirm the same team the user already holds.
 				if(PersistentData.pd.userTeamIndex != PersistentData.pd.compTeamIndex)

@@ -289,7 +289,7 @@ public class HUDScript : MonoBehaviour {
 				
 				// The second player's sack and interception labels are only written in local
 				// two-player games. Otherwise they keep whatever text they had.
-				if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 				{
 					uCompSacks.text = mainScript.userSacksP2.ToString();
 					uCompInts.text = mainScript.userIntsP2.ToString();
@@ -310,7 +310,7 @@ public class HUDScript : MonoBehaviour {
 				
 				// In local two-player games, closing a panel swaps the HUD buttons back to the
 				// single open button.
-				if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 				{
 					ControllerManagerGame.hudButtons.SetActive(false);
 					ControllerManagerGame.hudOpenBtn.SetActive(true);
@@ -424,7 +424,7 @@ public class HUDScript : MonoBehaviour {
 		NGUITools.SetActive(playsBG, false);
 		NGUITools.SetActive(playSelectionBG, false);
 		
-		if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 		{
 			mainScript.playsSelectionP2.playsBG.SetActive(false);
 			mainScript.playsSelectionP2.playsUIFrame.SetActive(false);
@@ -452,7 +452,7 @@ public class HUDScript : MonoBehaviour {
 		NGUITools.SetActive(playsBG, false);
 		NGUITools.SetActive(playSelectionBG, false);
 		
-		if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 		{
 			mainScript.playsSelectionP2.playsBG.SetActive(false);
 			mainScript.playsSelectionP2.playsUIFrame.SetActive(false);
@@ -487,7 +487,7 @@ public class HUDScript : MonoBehaviour {
 			NGUITools.SetActive(playSelectionBG, true);
 			NGUITools.SetActive(halftimeBG, false);
 			
-			if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 			{
 				mainScript.playsSelectionP2.playsBG.SetActive(true);
 				mainScript.playsSelectionP2.playsUIFrame.SetActive(true);
@@ -538,7 +538,7 @@ public class HUDScript : MonoBehaviour {
 	{
 		NGUITools.SetActive(gameStats, false);
 		
-		if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 		{
 			ControllerManagerGame.hudButtons.SetActive(false);
 			ControllerManagerGame.hudOpenBtn.SetActive(true);
@@ -559,7 +559,7 @@ public class HUDScript : MonoBehaviour {
 	{
 		NGUITools.SetActive(mainMenu, false);
 		
-		if (PersistentData.pd.quickMatchType == QuickMatchType.VSP2Local)
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 		{
 			ControllerManagerGame.hudButtons.SetActive(false);
 			ControllerManagerGame.hudOpenBtn.SetActive(true);

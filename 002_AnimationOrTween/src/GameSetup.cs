@@ -400,7 +400,7 @@ public class GameSetup : MonoBehaviour {
 		
 		StartCoroutine(StartGameIntro());
 		
-		if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 			
 			Vector3 plScale = new Vector3(1f, 1f, 1f);
 			float plPos = -440, playsBGY = 0;
@@ -442,14 +442,13 @@ public class GameSetup : MonoBehaviour {
 	
 	private IEnumerator StartGameIntro () {
 		yield return new WaitForSeconds(1.5f);
-		if (PersistentData.pd.gameType == GameType.EternityMode) {
+		if (PersistentData.pd.gameType == GameType.QuickMatch) {
 			announcerScript.PlayGameIntro();
 		}
 		else {
 			if (PersistentData.pd.seasonWeek > 12) {
-				// Playoff weeks 13 and up map to 0-based playoff intro indexes, so week 13 gives
-				// 0.
-				announcerScript.PlayPlayoffIntro(PersistentData.pd.seasonWeek - 13);
+				// Playoff weeks 13 to 15 play the intros of rounds 1 to 3.
+				announcerScript.PlayPlayoffIntro(PersistentData.pd.seasonWeek - 12);
 			}
 			else {
 				announcerScript.PlayGameIntro();
@@ -637,7 +636,7 @@ public class GameSetup : MonoBehaviour {
 			
 				if (checkForEnd) {
 					playsSelection.showPlaysUI();
-					if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch)
+					if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 						playsSelectionP2.showPlaysUI();
 					playSelectedDef = false;
 					playSelectedOff = false;
@@ -744,7 +743,7 @@ public class GameSetup : MonoBehaviour {
 		playsSelection.SetToDefense();
 		playsSelection.ForceKickReturnPlays();
 		playsSelection.showPlaysUI();
-		if (PersistentData.pd.gameType == GameType.EternityMode && PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 			playsSelectionP2.init();
 			playsSelectionP2.SetToOffense();
 			playsSelectionP2.ForceKickoffPlays();
@@ -758,7 +757,7 @@ public class GameSetup : MonoBehaviour {
 		playsSelection.SetToOffense();
 		playsSelection.ForceKickoffPlays();
 		playsSelection.showPlaysUI();
-		if (PersistentData.pd.gameType == GameType.EternityMode && PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 			// In this branch, playsSelection is initialised a second time and playsSelectionP2 is
 			// not initialised at all, unlike ShowKickReturnPlays.
 			playsSelection.init();
@@ -783,7 +782,7 @@ public class GameSetup : MonoBehaviour {
 		// In two-player quick match the first pick from either side is only stored, and the clock
 		// is paused. The play is set up when the other side picks, through the branch further
 		// down.
-		if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && !audible && !playSelectedDef && !playSelectedOff) {
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && !audible && !playSelectedDef && !playSelectedOff) {
 			
 			if (offensivePlay) {
 				playSelectedOff = true;
@@ -806,7 +805,7 @@ public class GameSetup : MonoBehaviour {
 			return;
 		}
 		
-		if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 			if (userOnOffense) {
 				// samePlayCounter counts consecutive repeats of the same play object. An audible
 				// or a different play resets it to 0.
@@ -857,11 +856,11 @@ public class GameSetup : MonoBehaviour {
 		
 		// Audibles and hot routes are offered only for run and pass plays (types 1 and 2), never
 		// for kicks.
-		if (userPlay[0][0] < 3 && userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+		if (userPlay[0][0] < 3 && userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 			audibleSelection.ShowAudibleBtn();
 			hotRouteScript.ShowHotRouteBtn();
 		}
-		else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+		else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 			if (playSelectedOff && savedPlay[0][0] < 3 || playSelectedDef && userPlay[0][0] < 3) {
 				audibleSelection.ShowAudibleBtn();
 				hotRouteScript.ShowHotRouteBtn();
@@ -1046,7 +1045,7 @@ public class GameSetup : MonoBehaviour {
 										setUserPlayer (userPlayerIndex);
 									}
 								}
-								else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+								else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 									if (GameInput.X_2.GetDown()) {
 										if (userPlayerIndexP2 < 4) { userPlayerIndexP2 = 4; }
 										else if (userPlayerIndexP2 < 7) { userPlayerIndexP2 = 7; }
@@ -1096,7 +1095,7 @@ public class GameSetup : MonoBehaviour {
 											}
 										}
 									}
-									else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && GameInput.A_2.GetPressed()) {
+									else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && GameInput.A_2.GetPressed()) {
 										if (kickScript.getKickState () == 1) {
 											kickScript.setKickState (2);
 											
@@ -1118,7 +1117,7 @@ public class GameSetup : MonoBehaviour {
 											snapBall ();
 										}
 									}
-									if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && !userOnOffense && allowSnap && !hotRouteScript.selectingHTRec && GameInput.A_2.GetPressed()) {
+									if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && !userOnOffense && allowSnap && !hotRouteScript.selectingHTRec && GameInput.A_2.GetPressed()) {
 										snapBall ();
 									}
 								}
@@ -1137,7 +1136,7 @@ public class GameSetup : MonoBehaviour {
 					setUserPlayer(findClosestUserPlayer());
 				}
 			}
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && GameInput.A_2.GetPressed()) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && GameInput.A_2.GetPressed()) {
 				if (userOnOffense || turnover || ballState == 6) {
 					setUserPlayerP2(findClosestUserPlayerP2());
 				}
@@ -1160,7 +1159,7 @@ public class GameSetup : MonoBehaviour {
 					if (GameInput.A_1.GetDown()) { userSprint = true; }
 					else { userSprint = false; }
 				}
-				else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					if (playType == PlayType.Pass && GameInput.RTrigger_2.GetDown()) { mouseDown = true; }
 					if (throwStarted && GameInput.RTrigger_2.GetReleased()) { bulletPass = false; }
 					
@@ -1364,7 +1363,7 @@ public class GameSetup : MonoBehaviour {
 			
 		}
 				
-		if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && userPlayerP2 != null && !playOver) {
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && userPlayerP2 != null && !playOver) {
 			nameHolderP2.eulerAngles = new Vector3(0, cameraScript.GetYRotation(), 0);
 			playerTxtP2Trans.localEulerAngles = new Vector3(cameraScript.GetXRotation(), 0, 0);
 			//User movement
@@ -1506,7 +1505,7 @@ public class GameSetup : MonoBehaviour {
 			}		
 			
 			if (PersistentData.pd.quickMatchType != QuickMatchType.CoachMode) {
-				if (userOnOffense || PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				if (userOnOffense || PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					if (playType == PlayType.Pass && ballHolder != null && passCircle.activeInHierarchy) {
 					
 						if (userOnOffense) {
@@ -1531,7 +1530,7 @@ public class GameSetup : MonoBehaviour {
 								}
 							}
 						}
-						else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && ControllerManagerGame.usingController) {
+						else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && ControllerManagerGame.usingController) {
 							float speed = 0.01f + 0.6f * (ControllerManagerGame.aimSliderP2.value);
 							
 							float horizontal = GameInput.RightStickHorizontal_2.GetAxis();
@@ -1723,7 +1722,7 @@ public class GameSetup : MonoBehaviour {
 					ballHolderAnim.SetInteger(hash.stanceInt, 0);
 					
 					if (userOnOffense) { enableAllBlockers(curUserScriptRef); }
-					else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) { enableAllBlockers(curCompScriptRef); }
+					else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) { enableAllBlockers(curCompScriptRef); }
 				}
 			}
 			
@@ -1756,7 +1755,7 @@ public class GameSetup : MonoBehaviour {
 							}
 						}
 					
-						if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch || userPlayerP2 != curCompPlayers[i]) {
+						if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer || userPlayerP2 != curCompPlayers[i]) {
 							curCompScriptRef[i].runDefense ();
 						}
 						
@@ -1767,7 +1766,7 @@ public class GameSetup : MonoBehaviour {
 							curUserScriptRef[i].runDefense ();
 						}
 					
-						if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch || userPlayerP2 != curCompPlayers[i]) {
+						if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer || userPlayerP2 != curCompPlayers[i]) {
 						
 							if (ballHolder != null && ballHolder == curCompPlayers[i]) {
 								curCompScriptRef[i].runOffenseBH();
@@ -1859,7 +1858,7 @@ public class GameSetup : MonoBehaviour {
 				nameHolder.position = userPlayerScript.trans.position;
 				
 			}
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch && userPlayerP2 != null) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer && userPlayerP2 != null) {
 				
 				nameHolderP2.eulerAngles = new Vector3(0, cameraScript.GetYRotation(), 0);
 				playerTxtP2Trans.localEulerAngles = new Vector3(cameraScript.GetXRotation(), 0, 0);
@@ -2099,7 +2098,7 @@ public class GameSetup : MonoBehaviour {
 		
 		//Dynamic difficulty assistance - 3 settings: too easy (flat-out +7 point lead), normal differential (7-point difference)
 		//and too difficult (too difficult for a few plays, set difficulty back to normal)
-		if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 			// Dynamic difficulty keeps an offset of up to ±5. It is removed once the helped side
 			// gets the lead back, so difficulty returns to its base value.
 			if (dynamicDif > 0 && userScore > compScore) {
@@ -2374,7 +2373,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else if (runningPat) { announcerScript.PlayTwoPointConSel(); ballOn = 47; ballScript.trans.position = new Vector3(ballOnHash + 0.1f, 0, ballOn); }
 		
-		if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 			//Computer-controlled special teams choice
 			if (userOnOffense) {
 				if (play == plays.spc_fieldGoal) {
@@ -2571,7 +2570,7 @@ public class GameSetup : MonoBehaviour {
 				curCompScriptRef[5].trans.position = new Vector3 (curCompScriptRef[2].trans.position.x + 0.2f, 
 					0, curCompScriptRef[5].trans.position.z);
 				
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					kickScript.setAimSpeed (curCompScriptRef[6].getKickingAccuracy());
 					kickScript.activate ();
 				}
@@ -2609,7 +2608,7 @@ public class GameSetup : MonoBehaviour {
 				kickScript.setAimSpeed (curUserScriptRef[6].getKickingAccuracy());
 				kickScript.activate ();
 			}
-			else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) { 
+			else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) { 
 				kickScript.setAimSpeed (curCompScriptRef[6].getKickingAccuracy());
 				kickScript.activate (); 
 			}
@@ -2636,7 +2635,7 @@ public class GameSetup : MonoBehaviour {
 				kickScript.setAimSpeed(curUserScriptRef[6].getKickingAccuracy());
 				kickScript.activate();
 			}
-			else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				kickScript.setAimSpeed(curCompScriptRef[6].getKickingAccuracy());
 				kickScript.activate();
 			}
@@ -2717,7 +2716,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		
 		if (userOnOffense) {
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				// In quick match, player two controls the computer side's player from the last
 				// play. On kickoffs no one is selected until the snap.
 				if (playType == PlayType.Kickoff) { setUserPlayerP2(-1); }
@@ -2730,7 +2729,7 @@ public class GameSetup : MonoBehaviour {
 		else {
 			if (playType == PlayType.Kickoff || PersistentData.pd.quickMatchType == QuickMatchType.CoachMode) { setUserPlayer(-1); }
 			else { setUserPlayer(savedUserPlayer); }
-			if (!audible && PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) { StartCoroutine(AI_SnapBall()); }
+			if (!audible && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) { StartCoroutine(AI_SnapBall()); }
 		}
 		
 		if (playType == PlayType.Kickoff || playType == PlayType.FG) {
@@ -2767,7 +2766,7 @@ public class GameSetup : MonoBehaviour {
 		
 			kickingTeam[5].getAnimator().SetBool(hash.hasBallBool, false);
 			
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				power = (power + kickScript.getKickPower()) / 2f;
 			}
 			else {
@@ -2864,7 +2863,7 @@ public class GameSetup : MonoBehaviour {
 				else { curCompScriptRef[9].target = kickDest; }
 			}
 			
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				if (playType == PlayType.Punt && userOnOffense) {
 					setUserPlayerP2(9);
 					if (kickDest.z < 43.1f) {
@@ -2889,7 +2888,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		else { 
 			curCompScriptRef[6].trans.eulerAngles = new Vector3(0, 25, 0);
-			if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 				curCompScriptRef[6].circle.gameObject.renderer.enabled = false;
 			}
 		}
@@ -2961,7 +2960,7 @@ public class GameSetup : MonoBehaviour {
 				curUserScriptRef[i].anim.SetInteger("Shift", 0);
 			}
 		}
-		else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+		else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 			for (int i = 0; i < 11; i++) {
 				curCompScriptRef[i].anim.SetInteger("Shift", 0);
 			}
@@ -2976,7 +2975,7 @@ public class GameSetup : MonoBehaviour {
 		}
 		
 		if (playType == PlayType.Pass) {
-			if (userOnOffense || PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (userOnOffense || PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				if (!ControllerManagerGame.usingController) {
 					RaycastHit hit;
 					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
@@ -2999,7 +2998,7 @@ public class GameSetup : MonoBehaviour {
 			if (PersistentData.pd.quickMatchType != QuickMatchType.CoachMode && !userOnOffense) {
 				setUserPlayer(9);
 			}
-			else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				setUserPlayerP2(9);
 			}
 		}		
@@ -3052,7 +3051,7 @@ public class GameSetup : MonoBehaviour {
 		
 		if (Physics.Raycast (ray, out hit, 1000f, mask)) {
 			if (userOnOffense) { setUserPlayer(-1); }
-			else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) { setUserPlayerP2(-1); }
+			else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) { setUserPlayerP2(-1); }
 			
 			passCircleTrans.eulerAngles = new Vector3(0, Random.Range(0f, 360f), 0);
 			// The random radius goes up to half of the circle's x scale, in a random direction.
@@ -3073,7 +3072,7 @@ public class GameSetup : MonoBehaviour {
 			if (userOnOffense) {
 				anim.SetBool(hash.throwBallBool, true);
 			}
-			else if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				animP2.SetBool(hash.throwBallBool, true);
 			}
 		}
@@ -3093,7 +3092,7 @@ public class GameSetup : MonoBehaviour {
 		float speed = Vector3.Distance(ballScript.trans.position, passDestination);
 		
 		// Computer passers, and all passers in coach mode, choose bullet or lob at random, 50/50.
-		if (PersistentData.pd.quickMatchType == QuickMatchType.CoachMode || (!userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch)) {
+		if (PersistentData.pd.quickMatchType == QuickMatchType.CoachMode || (!userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer)) {
 			if (Random.Range(0, 2) == 1) { bulletPass = true; }
 		}
 		
@@ -3155,7 +3154,7 @@ public class GameSetup : MonoBehaviour {
 			anim.SetBool(hash.hasBallBool, false);
 			anim.SetFloat(hash.speedFloat, 0);
 			
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				compReceiver = findUserReceiver(curCompScriptRef);
 			}
 			else {
@@ -3233,7 +3232,7 @@ public class GameSetup : MonoBehaviour {
 	/// </summary>
 	public void findOpenReceiver () {
 		
-		if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 			return;
 		}
 		
@@ -3415,7 +3414,7 @@ public class GameSetup : MonoBehaviour {
 		// behind... or rather when the user leads, or at any point in the first half.
 		if (runClock && down < 4 && min < 1) {
 			if (userScore > compScore || quarter == 1) {
-				if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+				if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 					callTimeout("comp");
 				}
 			}
@@ -3486,7 +3485,7 @@ public class GameSetup : MonoBehaviour {
 		deactivatePlayers();
 		
 		setUserPlayer(-1);
-		if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) { setUserPlayerP2(-1); }
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) { setUserPlayerP2(-1); }
 		
 		down++;
 		
@@ -3519,13 +3518,13 @@ public class GameSetup : MonoBehaviour {
 			if (userOnOffense) {
 				playsSelection.SetToDefense();
 				userOnOffense = false;
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch)
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 					playsSelectionP2.SetToOffense();
 			}
 			else {
 				playsSelection.SetToOffense();
 				userOnOffense = true;
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch)
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 					playsSelectionP2.SetToDefense();
 			}
 		}
@@ -3565,12 +3564,12 @@ public class GameSetup : MonoBehaviour {
 			if (onsideKick || playType == PlayType.Kickoff) {
 				if (userOnOffense) {
 					playsSelection.SetToOffense();
-					if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch)
+					if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 						playsSelectionP2.SetToDefense();
 				}
 				else {
 					playsSelection.SetToDefense();
-					if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch)
+					if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 						playsSelectionP2.SetToOffense();
 				}
 			}
@@ -3585,13 +3584,13 @@ public class GameSetup : MonoBehaviour {
 		// allow another play.
 		if (clock.text != "0:00" || extendTime || (quarter > 1 && userScore == compScore)) {	
 			playsSelection.showPlaysUI(); 
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) { playsSelectionP2.showPlaysUI(); }
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) { playsSelectionP2.showPlaysUI(); }
 			// The down and distance is not announced right after a kickoff setup (16.8) or a
 			// safety kick (12).
 			if (!runningPat && ballOn != 16.8f && ballOn != 12) { announcerScript.PlayDownAndDist(); }
 		}
 		
-		if (!userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+		if (!userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 			// The computer's offence is chosen now, so its formation text can show before the user
 			// picks a defence.
 			savedOffPlay = getOffPlay();
@@ -3611,7 +3610,7 @@ public class GameSetup : MonoBehaviour {
 		ballScript.trans.position = new Vector3(ballOnHash + 0.1f, 0, ballOn);
 		cameraScript.resetCamera();
 		
-		if (PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+		if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 			playerTxtP2.text = string.Empty;
 		}
 		
@@ -3621,14 +3620,14 @@ public class GameSetup : MonoBehaviour {
 			if (userOnOffense) { 
 				playsSelection.ForceOffFormation(7);
 				
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					playsSelectionP2.ForceDefFormation(7);
 				}
 			}
 			else {
 				playsSelection.ForceDefFormation(7);
 				
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					playsSelectionP2.ForceOffFormation(7);
 				}
 			}
@@ -3651,7 +3650,7 @@ public class GameSetup : MonoBehaviour {
 			ballOnHash = 0.1f;
 			if (userOnOffense) { playsSelection.ForceKickoffPlays(); }
 			else { playsSelection.ForceKickReturnPlays(); }
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				if (userOnOffense) { playsSelectionP2.ForceKickReturnPlays(); }
 				else { playsSelectionP2.ForceKickoffPlays(); }
 			}
@@ -3681,14 +3680,14 @@ public class GameSetup : MonoBehaviour {
 			if (userOnOffense) {
 				playsSelection.SetToDefense();
 				userOnOffense = false;
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					playsSelectionP2.SetToOffense();
 				}
 			}
 			else {
 				playsSelection.SetToOffense();
 				userOnOffense = true;
-				if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+				if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 					playsSelectionP2.SetToDefense();
 				}
 			}
@@ -4085,7 +4084,7 @@ public class GameSetup : MonoBehaviour {
 				setUserPlayer(index);
 			}
 			
-			if (PersistentData.pd.quickMatchType == QuickMatchType.QuickMatch) {
+			if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				if (!userOnOffense) { 
 					if (ballHolderScript.getPosition() != "QB" || playType == PlayType.Pass || ballState == 6) { 
 						setUserPlayerP2(index); 
@@ -4104,7 +4103,7 @@ public class GameSetup : MonoBehaviour {
 			// the air, 3 hand-off toss, 4 incomplete or grounded, 5 kick in the air, 6 loose.
 			ballState = 1; ballAnim.SetInteger("BallState", ballState);
 			
-			if (!userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.QuickMatch) {
+			if (!userOnOffense && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
 				// Computer carriers (outside quick match) head straight for the end zone at z 52.
 				ballHolderScript.target = new Vector3(ballHolderScript.trans.position.x, 0f, 52f);
 			}

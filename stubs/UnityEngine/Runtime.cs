@@ -30,7 +30,8 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly List<KeyCode> pressQueue = new List<KeyCode>(), releaseQueue = new List<KeyCode>();
-		public static Vector3 mousePosition { get; set; }
+		/// <summary>The pointer rests at the middle of the screen.</summary>
+		public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
 
 		/// <summary>The host's key: down in the next frame, up in the frame after.</summary>
 		public static void Press(KeyCode k) { pressQueue.Add(k); }

@@ -205,7 +205,8 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.destroyed) continue;
 				Component cc = (Component)Activator.CreateInstance(c.GetType());
-				foreach (FieldInfo f in Fields(c.GetType())) f.SetValue(cc, f.GetValue(c));
+				// Readonly fields are not the scene's data: the copy keeps its own (an animator's parameters).
+				foreach (FieldInfo f in Fields(c.GetType())) if (!f.IsInitOnly) f.SetValue(cc, f.GetValue(c));
 				copy.Attach(cc);
 				Added(cc);
 				map[c] = cc;

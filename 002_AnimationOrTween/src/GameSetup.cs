@@ -2383,7 +2383,7 @@ public class GameSetup : MonoBehaviour {
 					defPlay = plays.dspc_puntBlock;
 				}
 				else if (play == plays.spc_kickoffMid || play == plays.spc_kickoffRight) {
-					if (Random.Range(0,1) == 0) { defPlay = plays.dspc_kickRetMid; }
+					if (Random.Range(0,2) == 0) { defPlay = plays.dspc_kickRetMid; }
 					else { defPlay = plays.dspc_kickRetRight; }
 				}
 				else if (play == plays.spc_onsideKick) {
@@ -2405,7 +2405,7 @@ public class GameSetup : MonoBehaviour {
 						onsideKick = true;
 					}
 					else {
-						if (Random.Range(0,1) == 0) {
+						if (Random.Range(0,2) == 0) {
 							announcerScript.PlayKickoffSelection();
 							play = plays.spc_kickoffMid;
 						}

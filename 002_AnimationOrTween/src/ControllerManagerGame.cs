@@ -90,7 +90,7 @@ public class ControllerManagerGame : MonoBehaviour {
             if (PlayerPrefs.HasKey("AimSlider")) {
                 aimSlider.value = PlayerPrefs.GetFloat("AimSlider");
             }
-            if (PlayerPrefs.HasKey("AimSliderP2")) {
+            if (PlayerPrefs.HasKey("AimSliderP2") && aimSliderP2 != null) {
                 aimSliderP2.value = PlayerPrefs.GetFloat("AimSliderP2");
             }
         }

@@ -694,7 +694,7 @@ public class GameSetup : MonoBehaviour {
 			//Called by second player using quick match
 			else if (!timeoutCalledP2 && player == "P2" && compTimeouts > 0) {
 				
-				timeoutCalled = true;
+				timeoutCalledP2 = true;
 				compTimeouts--;
 				runClock = false;
 			
@@ -844,6 +844,7 @@ public class GameSetup : MonoBehaviour {
 				// The defence picked first: savedPlay holds the defensive play, and this call
 				// supplies the offence.
 				savedDefPlay = savedPlay;
+				savedFlip = flip;
 				setupPlay(userPlay, savedPlay, flip, audible);	
 			}
 		
@@ -1426,7 +1427,7 @@ public class GameSetup : MonoBehaviour {
 				Vector3 dir = new Vector3(horizontal * speed, 0, vertical * speed);
 				passCircleTrans.position += dir;
 			}
-			else {
+			else if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
 				
 				float horizontal = GameInput.RightStickHorizontal_2.GetAxis();
 				float vertical = GameInput.RightStickVertical_2.GetAxis();
@@ -2142,8 +2143,8 @@ public class GameSetup : MonoBehaviour {
 	private short[][] getDefPlay () {
 		short[][][] playBank;
 		float yardsToGo = firstDown - ballOn;
-		int avgRunWeight = (compConseqRunPlays * 10) + compTotalRunPlays;
-		int avgPassWeight = (compConseqPassPlays * 10) + compTotalPassPlays;
+		int avgRunWeight = (conseqRunPlays * 10) + totalRunPlays;
+		int avgPassWeight = (conseqPassPlays * 10) + totalPassPlays;
 		bool isRun;
 		
 		//Run around to create play variety also
@@ -2257,10 +2258,10 @@ public class GameSetup : MonoBehaviour {
 		
 		short[][][] playBank;
 		float yardsToGo = firstDown - ballOn;
-		int avgRunWeight = (conseqRunPlays * 10) + totalRunPlays;
+		int avgRunWeight = (compConseqRunPlays * 10) + compTotalRunPlays;
 		// Pass weight starts at 5 and counts consecutive passes 15 times, so the computer switches
 		// back to the run sooner after a string of passes.
-		int avgPassWeight = 5 + (conseqPassPlays * 15) + totalPassPlays;
+		int avgPassWeight = 5 + (compConseqPassPlays * 15) + compTotalPassPlays;
 		bool isRun;
 		
 		//Run around to create play variety also

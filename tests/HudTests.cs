@@ -1,0 +1,129 @@
+using System.IO;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The match's HUD: timeouts, stats, the menu and its toggles, links and exits; achievements.</summary>
+	public class HudTests
+	{
+		/// <summary>
+		/// GameTests' lines, and what only the live play does under a real engine: "tackle" brings down the computer's
+		/// quarterback with the ball, "score N" gives the user N points.
+		/// </summary>
+		class Lines : GameTests.Lines
+		{
+			public Lines(string text) : base(text) { }
+			public override string ReadLine()
+			{
+				string line = base.ReadLine();
+				GameSetup g = GameSetup.self;
+				if (line == "tackle")
+				{
+					g.setBallHolder(5, false);
+					g.endPlay(PlayEndType.Tackle);
+					return "wait 2.5";
+				}
+				if (line == null || !line.StartsWith("score ")) return line;
+				g.userScore = int.Parse(line.Substring(6));
+				return "wait 0.02";
+			}
+		}
+
+		const string Teams = "wait 1\nclick Team3 Hover3\nclick Team3 SetTeamChoice\nclick Team7 Hover7\nclick Team7 SetTeamChoice\nclick Pro SelectDifficulty2\nwait 1";
+		const string VsComputer = "click PlayerVsAIBtn PlayPlayerVsAI\n" + Teams, TwoPlayers = "pad 1 connect\npad 2 connect\nclick PlayerVsPlayerBtn PlayPlayerVsPlayer\n" + Teams;
+		const string SeasonGame = "click SeasonModeBtn PlaySeasonMode\nwait 0.8\nclick Slot1 SelectSlot1\nwait 0.8\nclick PlayGameBtn PlayWeek\nwait 0.8";
+		// The user kicks off, then snaps a run from scrimmage; then the same with two players.
+		const string UserSnaps = "click KickoffBtn SelectKickoff\nclick Play1 SelectPlay1\nwait 0.3\nkey Space\nkey Space\nend play\nclick Play1 SelectPlay1\nwait 0.3\nkey Space";
+		const string TwoPlayersSnap = TwoPlayers + "\nclick KickoffBtn SelectKickoff\nclick Play1 SelectPlay1\nclick P2Play2 SelectPlay2\nwait 0.3\nkey Space\nkey Space\nend play\nclick Play1 SelectPlay1\nclick P2Play1 SelectPlay1\nwait 0.3\nkey Space";
+
+		static string Run(string prefs, params string[] lines)
+		{
+			StringWriter output = new StringWriter();
+			GameHost.Run("Title Screen", new Lines(string.Join("\n", lines)), output, prefs);
+			return output.ToString();
+		}
+
+		// Slot 1: Chicago (5) in week 1, at Cleveland.
+		static string Season()
+		{
+			string prefs = Play.NewPrefs();
+			PlayerPrefs.UseFile(prefs);
+			string block = string.Concat(Enumerable.Range(0, 128).Select(i => (i % 32).ToString("00")));
+			foreach (string k in new[] { "TeamIndex 5", "Difficulty PRO", "CoachMode 0", "Week 1", "SeasonState Regular Season", "TeamRecords " + string.Concat(Enumerable.Repeat("0000", 32)),
+				"ScheduleBlock1 " + block, "ScheduleBlock2 " + block, "ScheduleBlock3 " + block, "PlayoffR1 " + new string('0', 16), "PlayoffR2 00000000", "PlayoffR3 0000", "PlayoffR4 0" })
+				PlayerPrefs.SetString("s1-" + k.Substring(0, k.IndexOf(' ')), k.Substring(k.IndexOf(' ') + 1));
+			return prefs;
+		}
+
+		static bool[] Icons() { return GameSetup.self.timeouts.Select(t => t.activeSelf).ToArray(); }
+
+		[Fact]
+		public void TimeoutsByKeyButtonComputerAndSecondPad()
+		{
+			// Three stoppages for the user by T, the button and T; a fourth is refused; under a minute left in the
+			// first half the computer calls one when its runner is tackled with the clock running.
+			Run(Play.NewPrefs(), VsComputer, "click KickReturnBtn SelectKickReturn", "click Play2 SelectPlay2", "wait 5", "end play", "click Play1 SelectPlay1", "wait 5", "end play",
+				"key T", "click Play1 SelectPlay1", "click TimeoutBtn CallTimeout", "click Play1 SelectPlay1", "key T", "click Play1 SelectPlay1", "key T", "wait 250", "tackle");
+			GameSetup g = GameSetup.self;
+			Assert.Equal((0, 2), (g.userTimeouts, g.compTimeouts));
+			Assert.Equal(new[] { false, false, false, true, true, false }, Icons());
+
+			// Player two's by pad: Start opens the HUD, A calls it; a second in the same stoppage is refused.
+			Run(Play.NewPrefs(), TwoPlayersSnap, "wait 0.5", "end play", "pad 2 Start", "pad 2 A", "pad 2 Start", "pad 2 A");
+			g = GameSetup.self;
+			Assert.Equal((3, 2), (g.userTimeouts, g.compTimeouts));
+			Assert.Equal(new[] { true, true, true, true, true, false }, Icons());
+		}
+
+		[Fact]
+		public void HudKeysButtonsTogglesLinksAndExits()
+		{
+			string prefs = Play.NewPrefs();
+			string[] shows = Run(prefs, VsComputer, "key G", "show", "click KickReturnBtn SelectKickReturn", "key G", "show", "key G", "click PlayerStatsBtn ShowPlayerStats", "show",
+				"key P", "click GameStatsBtn ShowGameStats", "key M", "show", "click SoundBtn ToggleSound", "click AnnouncerBtn ToggleAnnouncer", "click SiteBtn OpenSollaNex", "click TwitterBtn LinkToTwitter",
+				"click GooglePlusBtn LinkToGooglePlus", "click YouTubeBtn LinkToYouTube", "click FacebookBtn LinkToFacebook", "click MenuBtn ShowMainMenu", "show", "key M", "click ExitBtn ExitGame", "wait 1").Split("Scene: ");
+			Assert.DoesNotContain("uScore", shows[1]); // nothing opens before the kick or receive choice
+			Assert.Contains("uScore: 0", shows[2]);
+			Assert.True(!shows[3].Contains("uScore") && shows[3].Contains("namesOff1: "));
+			Assert.True(shows[4].Contains("SoundBtn: ON\nAnnouncerBtn: ON") && !shows[4].Contains("uScore") && !shows[4].Contains("namesOff1"));
+			Assert.DoesNotContain("SoundBtn", shows[5]);
+			Assert.Equal(5, shows[4].Split('\n').Where(l => l.StartsWith("Opened URL: ")).Distinct().Count());
+			Assert.EndsWith("Loaded scene: Title Screen\n", shows[5]);
+			Assert.Equal((0, 0), (PlayerPrefs.GetInt("SoundOn"), PlayerPrefs.GetInt("AnnouncerOn")));
+
+			// Both stay off in the next match on the same prefs file.
+			string output = Run(prefs, VsComputer, "click KickReturnBtn SelectKickReturn", "key M", "show");
+			GameSetup g = GameSetup.self;
+			Assert.Contains("SoundBtn: OFF\nAnnouncerBtn: OFF", output);
+			Assert.False(g.soundOn || g.announcerOn || g.stadium.audio.isPlaying);
+
+			// Leaving a season game before its end goes to Season Home with no result handed over.
+			output = Run(Season(), SeasonGame, "click KickReturnBtn SelectKickReturn", "score 7", "key M", "click ExitBtn ExitGame", "wait 1");
+			Assert.EndsWith("Loaded scene: Season Home\n", output);
+			Assert.Equal((false, 0, 1), (PersistentData.pd.simulateWeek, PersistentData.pd.userScore, PlayerPrefs.GetInt("s1-Week")));
+		}
+
+		[Fact]
+		public void AnAchievementIsKeptAndHandedToSteamButNoneInATwoPlayerMatch()
+		{
+			// Achievement 2 (the computer held under 200 yards) is checked at the end of the game, which needs a winner;
+			// scores come only from the live play, so the user is given 7 points. Each half runs out on a play from
+			// scrimmage: the user's run, then the computer's punt after its kickoff.
+			string output = Run(Season(), SeasonGame, UserSnaps, "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "click Play2 SelectPlay2", "wait 5", "end play",
+				"click Play1 SelectPlay1", "wait 5", "score 7", "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "wait 1");
+			Assert.Contains("Steam achievement earned: a002\n", output);
+			Assert.Equal(Enumerable.Range(1, 14).Select(i => i == 2 ? 1 : 0), Enumerable.Range(1, 14).Select(i => PlayerPrefs.GetInt("a" + i, -1)));
+			// The finished season game hands its result to Season Home, which records it.
+			Assert.Equal((2, 1), (PlayerPrefs.GetInt("s1-Week"), PlayerPrefs.GetInt("s1-Wins")));
+
+			output = Run(Play.NewPrefs(), TwoPlayersSnap, "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "click P2Play1 SelectPlay1", "click Play2 SelectPlay2", "wait 0.3", "pad 2 A", "pad 2 A", "end play",
+				"click P2Play1 SelectPlay1", "click Play1 SelectPlay1", "wait 0.3", "pad 2 A", "pad 2 A", "score 7", "wait 300", "end play");
+			Assert.True(GameSetup.self.hudScript.gameIsOver);
+			Assert.DoesNotContain("Steam achievement", output);
+			Assert.Equal(0, PlayerPrefs.GetInt("a2", -1));
+		}
+	}
+}

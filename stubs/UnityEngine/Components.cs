@@ -7,8 +7,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int nameHash;
-		public float normalizedTime;
-		public bool IsName(string name) { return nameHash == Animator.StringToHash(name); }
 	}
 
 	public class Animator : Behaviour
@@ -16,7 +14,6 @@ namespace UnityEngine
 		readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
 		readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		public float speed = 1f;
-		public bool applyRootMotion = true;
 
 		/// <summary>A CRC-32 of the name, as a stable id for parameters and states.</summary>
 		public static int StringToHash(string name)
@@ -45,13 +42,8 @@ namespace UnityEngine
 		public void SetInteger(string name, int v) { SetInteger(StringToHash(name), v); }
 		public int GetInteger(int id) { return Get<int>(id); }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-		public void SetTrigger(int id) { parameters[id] = true; }
-		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetLayerWeight(int layer, float w) { layerWeights[layer] = w; }
-		public float GetLayerWeight(int layer) { return layerWeights.TryGetValue(layer, out float w) ? w : layer == 0 ? 1f : 0f; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
-		public bool IsInTransition(int layer) { return false; }
 	}
 
 	public class Animation : Behaviour
@@ -77,13 +69,11 @@ namespace UnityEngine
 			if (mode == ForceMode.VelocityChange) velocity += force;
 			else if (mode == ForceMode.Impulse) velocity += force / mass;
 		}
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
 	public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
@@ -93,7 +83,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 	}
@@ -115,7 +104,6 @@ namespace UnityEngine
 			if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
 			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
 		}
-		public static bool GetIgnoreCollision(Collider a, Collider b) { return ignored.Contains((a, b)); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
@@ -144,8 +132,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material mat;
 		public Material material { get { return mat ?? (mat = new Material()); } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { material = value.Length > 0 ? value[0] : null; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -158,7 +144,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
 		public static Camera main
 		{
 			get
@@ -181,7 +166,6 @@ namespace UnityEngine
 	{
 		public Particle[] particles = new Particle[0];
 		public float maxEnergy = 1f;
-		public bool emit = true;
 		public int particleCount { get { return particles.Length; } }
 	}
 
@@ -199,6 +183,5 @@ namespace UnityEngine
 		public bool isPlaying { get { return clip != null && endsAt >= 0 && (loop || Time.time < endsAt); } }
 		public void Play() { endsAt = clip == null ? -1f : Time.time + clip.length; }
 		public void Stop() { endsAt = -1f; }
-		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
 	}
 }

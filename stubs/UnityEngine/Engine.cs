@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: scenes the host registers, frames in simulated time, messages,
-// coroutines, Invoke, Destroy at frame end, cloning; the host's hooks for input and what the game reports.
+// coroutines, Destroy at frame end, cloning; the host's hooks for input and what the game reports.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,11 +12,9 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 0.02f;
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly List<string> sceneOrder = new List<string>();
 		static readonly List<Object> all = new List<Object>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(MonoBehaviour owner, string method, float at, float rate)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static readonly List<(Object obj, float at)> pendingDestroy = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static bool building;
@@ -27,16 +25,14 @@ namespace UnityEngine
 		public static string SceneName { get; private set; }
 		public static bool QuitRequested { get; internal set; }
 
-		public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
-		public static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-		public static string SceneAt(int index) { return sceneOrder[index]; }
+		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		internal static void RequestLoad(string name) { pendingLevel = name; }
 
 		/// <summary>Forgets every object, coroutine and input, as a new start of the program.</summary>
 		public static void Reset()
 		{
 			foreach (Object o in all.ToList()) o.destroyed = true;
-			all.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
+			all.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			pendingLevel = null; SceneName = null; QuitRequested = false;
 			Time.time = 0; Time.frameCount = 0;
 			Input.Reset(); GUI.Reset(); Physics.Reset();
@@ -64,7 +60,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Runnable()) if (!b.started && Runnable(b)) { b.started = true; Call(b, "Start"); }
 			foreach (MonoBehaviour b in Runnable()) if (Runnable(b)) Call(b, "FixedUpdate");
 			foreach (MonoBehaviour b in Runnable()) if (Runnable(b)) Call(b, "Update");
-			RunInvokes();
 			RunCoroutines();
 			foreach (MonoBehaviour b in Runnable()) if (Runnable(b)) Call(b, "LateUpdate");
 			GUI.BeginFrame();
@@ -166,7 +161,6 @@ namespace UnityEngine
 				if (b.gameObject.activeInHierarchy) Sleep(b);
 				if (b.awoken) Call(b, "OnDestroy");
 				behaviours.Remove(b);
-				invokes.RemoveAll(i => i.owner == b);
 			}
 			o.destroyed = true;
 			all.Remove(o);
@@ -303,17 +297,5 @@ namespace UnityEngine
 			coroutines.Remove(c);
 		}
 
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float rate) { invokes.Add((owner, method, Time.time + time, rate)); }
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-
-		static void RunInvokes()
-		{
-			foreach (var i in invokes.Where(i => i.at <= Time.time + FrameTime / 2).ToList())
-			{
-				invokes.Remove(i);
-				if (i.rate >= 0) invokes.Add((i.owner, i.method, i.at + Math.Max(i.rate, FrameTime), i.rate));
-				if (Runnable(i.owner)) Call(i.owner, i.method);
-			}
-		}
 	}
 }

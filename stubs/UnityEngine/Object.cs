@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -15,7 +14,6 @@ namespace UnityEngine
 		string objName;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -30,12 +28,9 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.KeepOnLoad(obj); }
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-		public static T FindObjectOfType<T>() where T : Object { return Engine.Live<T>().FirstOrDefault(); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Live<T>().ToArray(); }
 	}
 
 	public sealed class GameObject : Object
@@ -61,7 +56,6 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return !destroyed && activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (value == activeSelfField) return;
@@ -80,16 +74,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component GetComponent(Type t) { return components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>()
-		{
-			List<T> found = new List<T>(GetComponents<T>());
-			foreach (Transform child in transform) found.AddRange(child.gameObject.GetComponentsInChildren<T>());
-			return found.ToArray();
-		}
-		public bool CompareTag(string t) { return tag == t; }
 		public void SendMessage(string method, object value = null) { Engine.Send(this, method, value); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -102,8 +87,6 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) { return Engine.Live<GameObject>().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Live<GameObject>().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live<GameObject>().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
@@ -115,11 +98,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) { return gameObject.GetComponent(t); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 		public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
 
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -162,17 +141,7 @@ namespace UnityEngine
 		internal bool awoken, started, enabledCalled;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string method)
-		{
-			MethodInfo m = Engine.FindMethod(GetType(), method);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public void Invoke(string method, float time) { Engine.Invoke(this, method, time, -1f); }
-		public void InvokeRepeating(string method, float time, float rate) { Engine.Invoke(this, method, time, rate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string method) { Engine.CancelInvoke(this, method); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 }

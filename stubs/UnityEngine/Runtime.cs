@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
-		public static float timeScale = 1f;
 	}
 
 	public enum KeyCode
@@ -52,7 +51,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) { return GetKeyDown(Named(name)); }
 		public static bool GetKeyUp(string name) { return GetKeyUp(Named(name)); }
 		static KeyCode Named(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", ""), true); }
-		public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
 	}
@@ -71,10 +69,7 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate = -1;
 		public static string dataPath { get { return Directory.GetCurrentDirectory().Replace('\\', '/') + "/Assets"; } }
-		public static string loadedLevelName { get { return Engine.SceneName; } }
-		public static int loadedLevel { get { return Engine.SceneIndex(Engine.SceneName); } }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-		public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneAt(index)); }
 		public static void OpenURL(string url) { Engine.Output("Opened URL: " + url); }
 		public static void Quit() { Engine.QuitRequested = true; Engine.Output("Quit"); }
 	}
@@ -105,7 +100,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (values.Remove(key)) Write(); }
-		public static void DeleteAll() { values.Clear(); Write(); }
 		public static void Save() { Write(); }
 		public static void SetString(string key, string v) { values[key] = v; Write(); }
 		public static void SetInt(string key, int v) { SetString(key, v.ToString()); }
@@ -121,8 +115,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Output(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }

@@ -71,7 +71,7 @@ namespace Host
 					break;
 				case "show":
 					output.WriteLine("Scene: " + Engine.SceneName);
-					foreach (UILabel label in Engine.Live<UILabel>().Where(l => l.gameObject.activeInHierarchy && l.text != ""))
+					foreach (UILabel label in Engine.Live<UILabel>().Where(l => Shown(l) && l.text != ""))
 						output.WriteLine(label.name + ": " + label.text);
 					foreach (string t in GUI.Drawn) output.WriteLine("GUI: " + t);
 					break;
@@ -86,23 +86,24 @@ namespace Host
 			return Engine.Live<GameObject>().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
-		/// <summary>The NGUI button named so, or the object holding the handler, calls the handler when it is shown.</summary>
+		/// <summary>The NGUI button named so and bound to the handler calls it, while it is shown on the screen.</summary>
 		static bool Click(string objectName, string method, string arg)
 		{
-			GameObject g = Find(objectName);
-			if (g == null) return false;
-			Button button = g.GetComponents<Button>().FirstOrDefault(b => b.method == method);
-			object[] targets = button != null ? new object[] { button.target } : g.GetComponents<MonoBehaviour>();
-			foreach (object target in targets)
-			{
-				MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
-				if (m == null) continue;
-				ParameterInfo[] ps = m.GetParameters();
-				object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(arg ?? button?.argument, ps[0].ParameterType, CultureInfo.InvariantCulture) };
-				m.Invoke(target, args);
-				return true;
-			}
-			return false;
+			Button button = Engine.Live<Button>().FirstOrDefault(b => b.name == objectName && b.method == method && Shown(b));
+			if (button == null) return false;
+			MethodInfo m = button.target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(arg ?? button.argument, ps[0].ParameterType, CultureInfo.InvariantCulture) };
+			m.Invoke(button.target, args);
+			return true;
+		}
+
+		/// <summary>Active, and placed inside the screen around the UI's centre, its position added up through its parents.</summary>
+		static bool Shown(Component c)
+		{
+			Vector3 p = Vector3.zero;
+			for (Transform t = c.transform; t != null; t = t.parent) p += t.localPosition;
+			return c.gameObject.activeInHierarchy && Mathf.Abs(p.x) <= Screen.width / 2f && Mathf.Abs(p.y) <= Screen.height / 2f;
 		}
 
 		static void Pad(int pad, string[] w)

@@ -27,7 +27,7 @@ namespace Tests
 
 		internal static string Match(string matchButton, params string[] lines)
 		{
-			string[] toGame = { "click " + matchButton, "wait 1", "click Team3 Hover3", "click Team3 SetTeamChoice", "click Team7 Hover7", "click Team7 SetTeamChoice", "click Pro SelectDifficulty2", "wait 1" };
+			string[] toGame = { "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click " + matchButton, "wait 1", "click Team3 Hover3", "click Team3 SetTeamChoice", "click Team7 Hover7", "click Team7 SetTeamChoice", "wait 0.8", "click Pro SelectDifficulty2", "wait 1" };
 			StringWriter output = new StringWriter();
 			GameHost.Run("Title Screen", new Lines(string.Join("\n", toGame.Concat(lines))), output, Play.NewPrefs());
 			return output.ToString();

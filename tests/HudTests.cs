@@ -32,8 +32,8 @@ namespace Tests
 			}
 		}
 
-		const string Teams = "wait 1\nclick Team3 Hover3\nclick Team3 SetTeamChoice\nclick Team7 Hover7\nclick Team7 SetTeamChoice\nclick Pro SelectDifficulty2\nwait 1";
-		const string VsComputer = "click PlayerVsAIBtn PlayPlayerVsAI\n" + Teams, TwoPlayers = "pad 1 connect\npad 2 connect\nclick PlayerVsPlayerBtn PlayPlayerVsPlayer\n" + Teams;
+		const string Teams = "wait 1\nclick Team3 Hover3\nclick Team3 SetTeamChoice\nclick Team7 Hover7\nclick Team7 SetTeamChoice\nwait 0.8\nclick Pro SelectDifficulty2\nwait 1";
+		const string VsComputer = "click QuickMatchBtn ShowQuickMatchTypes\nwait 0.6\nclick PlayerVsAIBtn PlayPlayerVsAI\n" + Teams, TwoPlayers = "pad 1 connect\npad 2 connect\nclick QuickMatchBtn ShowQuickMatchTypes\nwait 0.6\nclick PlayerVsPlayerBtn PlayPlayerVsPlayer\n" + Teams;
 		const string SeasonGame = "click SeasonModeBtn PlaySeasonMode\nwait 0.8\nclick Slot1 SelectSlot1\nwait 0.8\nclick PlayGameBtn PlayWeek\nwait 0.8";
 		// The user kicks off, then snaps a run from scrimmage; then the same with two players.
 		const string UserSnaps = "click KickoffBtn SelectKickoff\nclick Play1 SelectPlay1\nwait 0.3\nkey Space\nkey Space\nend play\nclick Play1 SelectPlay1\nwait 0.3\nkey Space";

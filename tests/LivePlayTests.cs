@@ -27,7 +27,7 @@ namespace Tests
 		static void Walk(bool pad, string prefs, params object[] steps) { Walk(pad ? 1 : 0, GameTests.VsComputer, prefs, steps); }
 		static void Walk(int pads, string match, string prefs, params object[] steps)
 		{
-			IEnumerable<object> toGame = Enumerable.Range(1, pads).Select(i => "pad " + i + " connect").Concat(new object[] { "click " + match, "wait 1", "click Team3 Hover3", "click Team3 SetTeamChoice", "click Team7 Hover7", "click Team7 SetTeamChoice", "click Pro SelectDifficulty2", "wait 1" });
+			IEnumerable<object> toGame = Enumerable.Range(1, pads).Select(i => "pad " + i + " connect").Concat(new object[] { "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click " + match, "wait 1", "click Team3 Hover3", "click Team3 SetTeamChoice", "click Team7 Hover7", "click Team7 SetTeamChoice", "wait 0.8", "click Pro SelectDifficulty2", "wait 1" });
 			GameHost.Run("Title Screen", new Steps(toGame.Concat(steps)), new StringWriter(), prefs);
 		}
 

@@ -9,7 +9,7 @@ namespace Tests
 	public class MenuTests
 	{
 		const string Season = "click SeasonModeBtn PlaySeasonMode";
-		const string VsPlayer = "click PlayerVsPlayerBtn PlayPlayerVsPlayer";
+		const string VsPlayer = "click QuickMatchBtn ShowQuickMatchTypes\nwait 0.6\nclick PlayerVsPlayerBtn PlayPlayerVsPlayer";
 
 		static GameObject Obj(string name) { return Engine.Live<GameObject>().First(g => g.name == name); }
 
@@ -58,9 +58,9 @@ namespace Tests
 		[Fact]
 		public void TeamHoverShowsLogoAndStarsThenOpponentAndDifficulty()
 		{
-			string[] shows = Play.Run("Title Screen", Play.NewPrefs(), "click PlayerVsAIBtn PlayPlayerVsAI", "wait 0.8", "show",
+			string[] shows = Play.Run("Title Screen", Play.NewPrefs(), "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click PlayerVsAIBtn PlayPlayerVsAI", "wait 0.8", "show",
 				"click Team5 Hover5", "click Team5 SetTeamChoice", "click Team5 Hover5", "click Team6 Hover6", "show",
-				"click Team6 SetTeamChoice", "click Pro SelectDifficulty2").Split("Scene: ");
+				"click Team6 SetTeamChoice", "wait 0.8", "click Pro SelectDifficulty2").Split("Scene: ");
 			Assert.Contains("Instructions: SELECT YOUR TEAM", shows[1]);
 			Assert.Contains("Instructions: SELECT YOUR OPPONENT", shows[2]);
 			Assert.Equal("SELECT YOUR DIFFICULTY", Engine.Live<TeamSelectionScript>().First().instructions.text);
@@ -77,7 +77,7 @@ namespace Tests
 		{
 			string output = Play.Run("Title Screen", Play.NewPrefs(), Season, "wait 0.8", "click Slot1 SelectSlot1", "wait 0.8",
 				"click Back FadeToTitleScreen", "wait 0.8", Season, "wait 0.8", "click Slot1 SelectSlot1", "wait 0.8",
-				"click Team5 Hover5", "click Team5 SetTeamChoice", "show", "click HallOfFame SelectDifficulty4", "wait 0.74");
+				"click Team5 Hover5", "click Team5 SetTeamChoice", "show", "wait 0.8", "click HallOfFame SelectDifficulty4", "wait 0.74");
 			Assert.Equal(new[] { "Title Screen", "Season Select", "Team Selection", "Title Screen", "Season Select", "Team Selection", "Season Home" }, Loads(output));
 			Assert.Contains("Instructions: SELECT YOUR DIFFICULTY", output);
 			Assert.Equal((5, "HALL OF FAME", 1, "Regular Season"), (PlayerPrefs.GetInt("s1-TeamIndex"), PlayerPrefs.GetString("s1-Difficulty"), PlayerPrefs.GetInt("s1-Week"), PlayerPrefs.GetString("s1-SeasonState")));

@@ -62,7 +62,7 @@ namespace Tests
 		public void NewSeasonShowsWeekOneAndItsOpponentAndPlayWeekLoadsGame()
 		{
 			string output = Play.Run("Title Screen", Play.NewPrefs(), Season, "wait 0.8", "click Slot1 SelectSlot1", "wait 0.8",
-				"click Team5 Hover5", "click Team5 SetTeamChoice", "click Rookie SelectDifficulty1", "wait 0.8", "show", "click CoachModeBtn SetCoachMode", "click PlayGameBtn PlayWeek", "wait 0.8");
+				"click Team5 Hover5", "click Team5 SetTeamChoice", "wait 0.8", "click Rookie SelectDifficulty1", "wait 0.8", "show", "click CoachModeBtn SetCoachMode", "click PlayGameBtn PlayWeek", "wait 0.8");
 			int[] week1 = Teams(PlayerPrefs.GetString("s1-ScheduleBlock1").Substring(0, 64));
 			int place = System.Array.IndexOf(week1, 5), opponent = week1[place ^ 1];
 			Assert.Contains("WeekTxt: WEEK 1\nRecordTxt: RECORD: 0-0\nOpponentTxt: " + (place % 2 == 0 ? "VS " : "AT ") + Name(opponent) + "\n", output.Replace("\r", ""));
@@ -76,16 +76,13 @@ namespace Tests
 		[Fact]
 		public void StatsTableSortsOnEachColumnAndScrolls()
 		{
-			string output = Enter(Saved(1, t => "0000"), "", "click SeasonStatsBtn ToggleSeasonStats", "click SortField2 SortOnField2", "show");
-			Assert.Contains("Row9Rank: 1\nRow9Team: " + Name(9) + "\nRow9TotalYards: 310\nRow9PassYards: 310\n", output.Replace("\r", ""));
-			Assert.Contains("Row0Rank: 32\n", output.Replace("\r", ""));
-			Assert.Equal((170f, -605f), (Y("Row9"), Y("Row0")));
-
-			Home().SortOnField(10);
-			Home().scrollBar.value = 1;
-			Engine.Step();
-			Assert.Equal((170f, 425f), (Y("Row31"), Y("StatsRows")));
-			Home().ToggleSeasonStats();
+			// The pad's stick scrolls the table to its end, where the last rows come on the screen.
+			string[] shows = Enter(Saved(1, t => "0000"), "pad 1 connect", "click SeasonStatsBtn ToggleSeasonStats", "click SortField2 SortOnField2", "show",
+				"pad 1 stick Left 0 -1", "wait 3", "pad 1 stick Left 0 0", "show", "click SortField10 SortOnField10", "click SeasonStatsBtn ToggleSeasonStats").Replace("\r", "").Split("Scene: ");
+			Assert.Contains("Row9Rank: 1\nRow9Team: " + Name(9) + "\nRow9TotalYards: 310\nRow9PassYards: 310\n", shows[1]);
+			Assert.DoesNotContain("Row0Rank", shows[1]);
+			Assert.Contains("Row0Rank: 32\n", shows[2]);
+			Assert.Equal((-605f, 170f, 425f), (Y("Row0"), Y("Row31"), Y("StatsRows")));
 			Assert.False(Home().seasonStats.activeSelf);
 		}
 
@@ -111,7 +108,8 @@ namespace Tests
 		[Fact]
 		public void WeekTwelveLeadsIntoThePlayoffsAndALostPlayoffGameEndsTheSeason()
 		{
-			Enter(Saved(12, t => t == 5 ? "1100" : (t % 8).ToString("00") + (11 - t % 8).ToString("00")), "");
+			string prefs = Saved(12, t => t == 5 ? "1100" : (t % 8).ToString("00") + (11 - t % 8).ToString("00"));
+			Enter(prefs, "");
 			Finish(30, 3);
 			int[] r1 = Teams(PlayerPrefs.GetString("s1-PlayoffR1"));
 			Assert.Equal((13, "Playoffs", 12, 5, 8), (PlayerPrefs.GetInt("s1-Week"), PlayerPrefs.GetString("s1-SeasonState"), PlayerPrefs.GetInt("s1-Wins"), r1[0], r1.Distinct().Count()));
@@ -123,6 +121,8 @@ namespace Tests
 			Assert.Equal((14, "Lost In Playoffs", 12), (PlayerPrefs.GetInt("s1-Week"), PlayerPrefs.GetString("s1-SeasonState"), PlayerPrefs.GetInt("s1-Wins")));
 			Assert.DoesNotContain(5, Teams(PlayerPrefs.GetString("s1-PlayoffR2")));
 			Assert.Equal(("SEASON OVER", "RECORD: 12-0", "LOST IN PLAYOFFS", 1000f), (home.weekTxt.text, home.recordTxt.text, home.opponentTxt.text, Y("PlayGameBtn")));
+			// The play button is off the screen now, out of the pointer's reach.
+			Assert.Contains("No active button PlayGameBtn PlayWeek", Enter(prefs, "", "click PlayGameBtn PlayWeek", "wait 0.8"));
 		}
 
 		[Fact]

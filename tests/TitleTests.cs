@@ -84,16 +84,16 @@ namespace Tests
 			Assert.Contains("Loaded scene: Team Selection", output);
 			Assert.Equal((GameType.QuickMatch, QuickMatchType.PlayerVsAI, true), (PersistentData.pd.gameType, PersistentData.pd.quickMatchType, PersistentData.pd.userIsHome));
 
-			output = Play.Run("Title Screen", prefs, "pad 1 connect", "click PlayerVsPlayerBtn PlayPlayerVsPlayer", "show", "wait 1");
+			output = Play.Run("Title Screen", prefs, "pad 1 connect", "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click PlayerVsPlayerBtn PlayPlayerVsPlayer", "show", "wait 1");
 			Assert.Contains("MatchDes: YOU MUST HAVE TWO CONTROLLERS PLUGGED IN", output);
 			Assert.DoesNotContain("Team Selection", output);
 			Assert.False(PersistentData.pd.userIsHome);
 
-			output = Play.Run("Title Screen", prefs, "pad 1 connect", "pad 2 connect", "click PlayerVsPlayerBtn PlayPlayerVsPlayer", "wait 1");
+			output = Play.Run("Title Screen", prefs, "pad 1 connect", "pad 2 connect", "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click PlayerVsPlayerBtn PlayPlayerVsPlayer", "wait 1");
 			Assert.Contains("Loaded scene: Team Selection", output);
 			Assert.Equal((QuickMatchType.PlayerVsPlayer, true), (PersistentData.pd.quickMatchType, PersistentData.pd.userIsHome));
 
-			Play.Run("Title Screen", prefs, "click CoachModeBtn PlayAIVsAI");
+			Play.Run("Title Screen", prefs, "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click CoachModeBtn PlayAIVsAI");
 			Assert.Equal(QuickMatchType.CoachMode, PersistentData.pd.quickMatchType);
 		}
 
@@ -104,10 +104,12 @@ namespace Tests
 			string output = Play.Run("Splash", Play.NewPrefs(), "pad 1 connect", "wait 5",
 				"pad 1 stick left 0 -1", "pad 1 stick left 0 0", "wait 0.3", "pad 1 stick left 0 -1", "pad 1 stick left 0 0", "wait 0.3",
 				"pad 1 stick left 0 1", "pad 1 stick left 0 0", "wait 0.3", "pad 1 stick left 0 1", "pad 1 stick left 0 0",
-				"pad 1 A", "wait 0.3", "pad 1 stick left 0 -1", "pad 1 stick left 0 0", "show", "pad 1 A", "show", "pad 1 B", "wait 1", "pad 1 A", "wait 1");
+				"pad 1 A", "wait 0.3", "pad 1 stick left 0 -1", "pad 1 stick left 0 0", "show", "pad 1 A", "show", "pad 1 B", "wait 1", "show", "pad 1 A", "wait 1");
 			Assert.Contains("BackBtn: B: BACK", output);
 			Assert.Contains("MatchDes: LOCAL MULTIPLAYER\nREQUIRES TWO CONTROLLERS", output);
 			Assert.Contains("MatchDes: YOU MUST HAVE TWO CONTROLLERS PLUGGED IN", output);
+			// Backed out, the menu is off the screen with its description.
+			Assert.DoesNotContain("MatchDes", output.Split("Scene: ").Last());
 			ControllerManagerTitle pad = Live<ControllerManagerTitle>();
 			Assert.True(pad.indicator.activeSelf);
 			Assert.Equal(100f, pad.indicator.transform.localPosition.y);

@@ -79,7 +79,12 @@ namespace Host
 			Btn("KickoffBtn", h.matchupMenu, h, "SelectKickoff", "KICK OFF");
 			Btn("KickReturnBtn", h.matchupMenu, h, "SelectKickReturn", "RECEIVE");
 
-			h.halftimeBG = Kit.Hidden("Halftime", hud);
+			// The halftime panel hangs from the screen's top left corner: at its centre for halftime, where
+			// ShowEndOfGame moves it for the end of the game.
+			GameObject topLeft = Kit.Obj("TopLeftAnchor", hud);
+			topLeft.transform.localPosition = new Vector3(-Screen.width / 2f, Screen.height / 2f, 0);
+			h.halftimeBG = Kit.Hidden("Halftime", topLeft);
+			h.halftimeBG.transform.localPosition = new Vector3(Screen.width / 2f, -Screen.height / 2f, 0);
 			h.halftimeTxt = Btn("HalftimeBtn", h.halftimeBG, h, "StartSecondHalf", "");
 			h.quarterIcon = Kit.Hidden("QuarterIcon", h.halftimeBG);
 			h.endGamePSBtn = Kit.Button("EndGamePlayerStats", h.halftimeBG, h, "ShowPlayerStats");

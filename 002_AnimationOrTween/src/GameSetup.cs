@@ -1225,9 +1225,9 @@ public class GameSetup : MonoBehaviour {
 				
 					kickScript.deactivate();
 					
-					// Week 15 is the last playoff week; winning is tied to the championship clip
-					// and achievement 14.
-					if (PersistentData.pd.seasonWeek == 15) {
+					// Week 15 is the last playoff week; winning it plays the championship clip
+					// and earns achievement 14.
+					if (PersistentData.pd.seasonWeek == 15 && userScore > compScore) {
 						announcerScript.PlayWonAxisBowl();
 						if (PersistentData.pd.difficulty <= 4) {
 							AchievementManager.am.EarnAchievement(14);
@@ -1810,7 +1810,7 @@ public class GameSetup : MonoBehaviour {
 					else if (!userOnOffense && !turnover && !runningPat) {
 						if (playType == PlayType.Pass && ballThrown) { qbTDsP2++; }
 						
-						if (ballHolder != curUserPlayers[5] && ballHolderScript.statsIndex < tds.Length) {
+						if (ballHolder != curCompPlayers[5] && ballHolderScript.statsIndex < tds.Length) {
 							tdsP2[ballHolderScript.statsIndex]++;
 						}
 					}

@@ -69,6 +69,19 @@ namespace Host
 				case "pad":
 					Pad(int.Parse(w[1]) - 1, w);
 					break;
+				case "end" when w.Length > 1 && w[1] == "play":
+					GameSetup game = LivePlay(output);
+					if (game == null) break;
+					game.endPlay(w.Length > 2 && w[2] == "OOB" || game.ballHolder == null ? PlayEndType.OOB : PlayEndType.Tackle);
+					Engine.Wait(2.5f);
+					break;
+				case "carry":
+					game = LivePlay(output);
+					if (game == null) break;
+					if (game.ballHolder == null) { output.WriteLine("No ball carrier"); break; }
+					game.ballHolder.transform.position += new Vector3(0, 0, (game.turnover ? -1 : 1) * Num(w[1]) * 24 / 50);
+					Engine.Step();
+					break;
 				case "show":
 					output.WriteLine("Scene: " + Engine.SceneName);
 					foreach (UILabel label in Engine.Live<UILabel>().Where(l => Shown(l) && l.text != ""))
@@ -79,6 +92,17 @@ namespace Host
 					output.WriteLine("Unknown command: " + line);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// The match whose play is live, for the lines that stand in for the engine's part of it (animation events, collisions
+		/// and root motion): the field's scale is 24 units to 50 yards.
+		/// </summary>
+		static GameSetup LivePlay(TextWriter output)
+		{
+			GameSetup game = Engine.Live<GameSetup>().FirstOrDefault(g => g.playActive);
+			if (game == null) output.WriteLine("No live play");
+			return game;
 		}
 
 		static GameObject Find(string name)

@@ -9,27 +9,11 @@ namespace Tests
 	/// <summary>The match, reached as a user does: the title's match button, Buffalo (Team3) at home against Cleveland (Team7), Pro.</summary>
 	public class GameTests
 	{
-		/// <summary>
-		/// Typed lines; "end play" ends the live play out of bounds, as a tackle or the sideline would under a real
-		/// engine (animation and collisions, which the plain stand-in lacks), and waits for the next down's set-up.
-		/// </summary>
-		internal class Lines : StringReader
-		{
-			public Lines(string text) : base(text) { }
-			public override string ReadLine()
-			{
-				string line = base.ReadLine();
-				if (line != "end play") return line;
-				GameSetup.self.endPlay(PlayEndType.OOB);
-				return "wait 2.5";
-			}
-		}
-
 		internal static string Match(string matchButton, params string[] lines)
 		{
 			string[] toGame = { "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click " + matchButton, "wait 1", "click Team3 Hover3", "click Team3 SetTeamChoice", "click Team7 Hover7", "click Team7 SetTeamChoice", "wait 0.8", "click Pro SelectDifficulty2", "wait 1" };
 			StringWriter output = new StringWriter();
-			GameHost.Run("Title Screen", new Lines(string.Join("\n", toGame.Concat(lines))), output, Play.NewPrefs());
+			GameHost.Run("Title Screen", new StringReader(string.Join("\n", toGame.Concat(lines))), output, Play.NewPrefs());
 			return output.ToString();
 		}
 

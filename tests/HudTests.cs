@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Host;
@@ -9,64 +10,49 @@ namespace Tests
 	/// <summary>The match's HUD: timeouts, stats, the menu and its toggles, links and exits; achievements.</summary>
 	public class HudTests
 	{
-		/// <summary>
-		/// GameTests' lines, and what only the live play does under a real engine: "tackle" brings down the computer's
-		/// quarterback with the ball, "score N" gives the user N points.
-		/// </summary>
-		class Lines : GameTests.Lines
-		{
-			public Lines(string text) : base(text) { }
-			public override string ReadLine()
-			{
-				string line = base.ReadLine();
-				GameSetup g = GameSetup.self;
-				if (line == "tackle")
-				{
-					g.setBallHolder(5, false);
-					g.endPlay(PlayEndType.Tackle);
-					return "wait 2.5";
-				}
-				if (line == null || !line.StartsWith("score ")) return line;
-				g.userScore = int.Parse(line.Substring(6));
-				return "wait 0.02";
-			}
-		}
-
 		const string Teams = "wait 1\nclick Team3 Hover3\nclick Team3 SetTeamChoice\nclick Team7 Hover7\nclick Team7 SetTeamChoice\nwait 0.8\nclick Pro SelectDifficulty2\nwait 1";
 		const string VsComputer = "click QuickMatchBtn ShowQuickMatchTypes\nwait 0.6\nclick PlayerVsAIBtn PlayPlayerVsAI\n" + Teams, TwoPlayers = "pad 1 connect\npad 2 connect\nclick QuickMatchBtn ShowQuickMatchTypes\nwait 0.6\nclick PlayerVsPlayerBtn PlayPlayerVsPlayer\n" + Teams;
 		const string SeasonGame = "click SeasonModeBtn PlaySeasonMode\nwait 0.8\nclick Slot1 SelectSlot1\nwait 0.8\nclick PlayGameBtn PlayWeek\nwait 0.8";
-		// The user kicks off, then snaps a run from scrimmage; then the same with two players.
-		const string UserSnaps = "click KickoffBtn SelectKickoff\nclick Play1 SelectPlay1\nwait 0.3\nkey Space\nkey Space\nend play\nclick Play1 SelectPlay1\nwait 0.3\nkey Space";
+		// The user kicks off and keeps the ball, then snaps a pass and the quarterback carries it in for six; then
+		// two players snap a run.
+		const string UserScores = "click KickoffBtn SelectKickoff\nclick Play1 SelectPlay1\nwait 0.3\nkey Space\nkey Space\nend play\nclick Play3 SelectPlay3\nwait 0.3\nkey Space\ncarry 100\nwait 2.5";
 		const string TwoPlayersSnap = TwoPlayers + "\nclick KickoffBtn SelectKickoff\nclick Play1 SelectPlay1\nclick P2Play2 SelectPlay2\nwait 0.3\nkey Space\nkey Space\nend play\nclick Play1 SelectPlay1\nclick P2Play1 SelectPlay1\nwait 0.3\nkey Space";
 
-		static string Run(string prefs, params string[] lines)
+		static string Run(string prefs, params object[] steps)
 		{
 			StringWriter output = new StringWriter();
-			GameHost.Run("Title Screen", new Lines(string.Join("\n", lines)), output, prefs);
+			GameHost.Run("Title Screen", new LivePlayTests.Steps(steps), output, prefs);
 			return output.ToString();
 		}
 
-		// Slot 1: Chicago (5) in week 1, at Cleveland.
-		static string Season()
+		// Slot 1: Chicago (5) in the given week: at Cleveland (4) in week 1, at home against it in the final, week 15.
+		static string Season(int week = 1)
 		{
 			string prefs = Play.NewPrefs();
 			PlayerPrefs.UseFile(prefs);
 			string block = string.Concat(Enumerable.Range(0, 128).Select(i => (i % 32).ToString("00")));
-			foreach (string k in new[] { "TeamIndex 5", "Difficulty PRO", "CoachMode 0", "Week 1", "SeasonState Regular Season", "TeamRecords " + string.Concat(Enumerable.Repeat("0000", 32)),
-				"ScheduleBlock1 " + block, "ScheduleBlock2 " + block, "ScheduleBlock3 " + block, "PlayoffR1 " + new string('0', 16), "PlayoffR2 00000000", "PlayoffR3 0000", "PlayoffR4 0" })
+			foreach (string k in new[] { "TeamIndex 5", "Difficulty PRO", "CoachMode 0", "Week " + week, "SeasonState " + (week > 12 ? "Playoffs" : "Regular Season"), "TeamRecords " + string.Concat(Enumerable.Repeat("0000", 32)),
+				"ScheduleBlock1 " + block, "ScheduleBlock2 " + block, "ScheduleBlock3 " + block, "PlayoffR1 " + new string('0', 16), "PlayoffR2 00000000", "PlayoffR3 0504", "PlayoffR4 0" })
 				PlayerPrefs.SetString("s1-" + k.Substring(0, k.IndexOf(' ')), k.Substring(k.IndexOf(' ') + 1));
 			return prefs;
 		}
 
 		static bool[] Icons() { return GameSetup.self.timeouts.Select(t => t.activeSelf).ToArray(); }
 
+		// The engine's catch of the hand-off when the computer runs, so its runner holds the ball as the engine would have him.
+		static readonly Action catchesToss = () =>
+		{
+			GameSetup g = GameSetup.self;
+			if (g.ballHolder == null) g.ball.SendMessage("OnCollisionEnter", new Collision { collider = g.handOffTarget.GetComponent<PlayerAI>().capCollider });
+		};
+
 		[Fact]
 		public void TimeoutsByKeyButtonComputerAndSecondPad()
 		{
-			// Three stoppages for the user by T, the button and T; a fourth is refused; under a minute left in the
-			// first half the computer calls one when its runner is tackled with the clock running.
-			Run(Play.NewPrefs(), VsComputer, "click KickReturnBtn SelectKickReturn", "click Play2 SelectPlay2", "wait 5", "end play", "click Play1 SelectPlay1", "wait 5", "end play",
-				"key T", "click Play1 SelectPlay1", "click TimeoutBtn CallTimeout", "click Play1 SelectPlay1", "key T", "click Play1 SelectPlay1", "key T", "wait 250", "tackle");
+			// Three stoppages for the user by T, the button and T after a tackle that let the clock run; a fourth is refused;
+			// under a minute left in the first half the computer calls one when its ball carrier is tackled with the clock running.
+			Run(Play.NewPrefs(), VsComputer, "click KickReturnBtn SelectKickReturn", "click Play2 SelectPlay2", "wait 5", "end play", "click Play1 SelectPlay1", "wait 5", catchesToss,
+				"end play", "key T", "click Play1 SelectPlay1", "click TimeoutBtn CallTimeout", "click Play1 SelectPlay1", "key T", "click Play1 SelectPlay1", "key T", "wait 250", catchesToss, "end play");
 			GameSetup g = GameSetup.self;
 			Assert.Equal((0, 2), (g.userTimeouts, g.compTimeouts));
 			Assert.Equal(new[] { false, false, false, true, true, false }, Icons());
@@ -101,7 +87,7 @@ namespace Tests
 			Assert.False(g.soundOn || g.announcerOn || g.stadium.audio.isPlaying);
 
 			// Leaving a season game before its end goes to Season Home with no result handed over.
-			output = Run(Season(), SeasonGame, "click KickReturnBtn SelectKickReturn", "score 7", "key M", "click ExitBtn ExitGame", "wait 1");
+			output = Run(Season(), SeasonGame, UserScores, "key M", "click ExitBtn ExitGame", "wait 1");
 			Assert.EndsWith("Loaded scene: Season Home\n", output);
 			Assert.Equal((false, 0, 1), (PersistentData.pd.simulateWeek, PersistentData.pd.userScore, PlayerPrefs.GetInt("s1-Week")));
 		}
@@ -109,21 +95,41 @@ namespace Tests
 		[Fact]
 		public void AnAchievementIsKeptAndHandedToSteamButNoneInATwoPlayerMatch()
 		{
-			// Achievement 2 (the computer held under 200 yards) is checked at the end of the game, which needs a winner;
-			// scores come only from the live play, so the user is given 7 points. Each half runs out on a play from
-			// scrimmage: the user's run, then the computer's punt after its kickoff.
-			string output = Run(Season(), SeasonGame, UserSnaps, "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "click Play2 SelectPlay2", "wait 5", "end play",
-				"click Play1 SelectPlay1", "wait 5", "score 7", "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "wait 1");
+			// Achievement 2 (the computer held under 200 yards) is checked at the end of the game. The user scores and misses the
+			// extra point, kicks off and keeps the ball, and the first half runs out on a pass; in the second the computer kicks
+			// off, keeps the ball, and the game runs out on its play.
+			string output = Run(Season(), SeasonGame, UserScores, "click Play1 SelectPlay1", "wait 0.3", "key Space", "key Space", "end play",
+				"click Play1 SelectPlay1", "wait 0.3", "key Space", "key Space", "end play", "click Play3 SelectPlay3", "wait 0.3", "key Space", "wait 300", "end play",
+				"show", "click HalftimeBtn StartSecondHalf", "click Play2 SelectPlay2", "wait 5", "end play", "click Play1 SelectPlay1", "wait 5", "wait 300", "end play",
+				"click HalftimeBtn StartSecondHalf", "wait 1", "show");
 			Assert.Contains("Steam achievement earned: a002\n", output);
 			Assert.Equal(Enumerable.Range(1, 14).Select(i => i == 2 ? 1 : 0), Enumerable.Range(1, 14).Select(i => PlayerPrefs.GetInt("a" + i, -1)));
-			// The finished season game hands its result to Season Home, which records it.
+			Assert.Contains("HomeScore: 6\n", output); // GameSetup shows the user's score on the home label
+			// The finished season game hands its result to Season Home, which records it and plays out the week's other games.
 			Assert.Equal((2, 1), (PlayerPrefs.GetInt("s1-Week"), PlayerPrefs.GetInt("s1-Wins")));
+			Assert.Contains("WeekTxt: WEEK 2\nRecordTxt: RECORD: 1-0\n", output);
+			string records = PlayerPrefs.GetString("s1-TeamRecords");
+			Assert.All(Enumerable.Range(0, 32), t => Assert.Equal(1, int.Parse(records.Substring(t * 4, 2)) + int.Parse(records.Substring(t * 4 + 2, 2))));
 
 			output = Run(Play.NewPrefs(), TwoPlayersSnap, "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "click P2Play1 SelectPlay1", "click Play2 SelectPlay2", "wait 0.3", "pad 2 A", "pad 2 A", "end play",
-				"click P2Play1 SelectPlay1", "click Play1 SelectPlay1", "wait 0.3", "pad 2 A", "pad 2 A", "score 7", "wait 300", "end play");
+				"click P2Play1 SelectPlay1", "click Play1 SelectPlay1", "wait 0.3", "pad 2 A", "pad 2 A", "wait 300", "carry 100", "wait 2.5",
+				"click P2Play1 SelectPlay1", "click Play1 SelectPlay1", "wait 0.3", "pad 2 A", "pad 2 A", "end play");
 			Assert.True(GameSetup.self.hudScript.gameIsOver);
 			Assert.DoesNotContain("Steam achievement", output);
 			Assert.Equal(0, PlayerPrefs.GetInt("a2", -1));
+		}
+
+		[Fact]
+		public void ALostFinalIsNoAxisBowlWin()
+		{
+			// The first half runs out on the user's pass; in the second the computer scores as time runs out, and its try ends the game.
+			Run(Season(15), SeasonGame, "click KickoffBtn SelectKickoff", "click Play1 SelectPlay1", "wait 0.3", "key Space", "key Space", "end play",
+				"click Play3 SelectPlay3", "wait 0.3", "key Space", "wait 300", "end play", "click HalftimeBtn StartSecondHalf", "click Play2 SelectPlay2", "wait 5", "end play",
+				"click Play1 SelectPlay1", "wait 5", "wait 300", catchesToss, "carry 100", "wait 2.5", "click Play1 SelectPlay1", "wait 5", "end play");
+			GameSetup g = GameSetup.self;
+			Assert.True(g.hudScript.gameIsOver && g.compScore > g.userScore);
+			Assert.Contains(g.announcerScript.audio.clip, g.audioPool.endGame);
+			Assert.Equal(0, PlayerPrefs.GetInt("a14", -1));
 		}
 	}
 }

@@ -8,18 +8,18 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The match's live play as the engine would drive it, and the match by gamepad.</summary>
+	/// <summary>The match's live play, carried and ended by the typed lines that stand in for the engine, and the match by gamepad.</summary>
 	public class LivePlayTests
 	{
-		/// <summary>Typed lines as GameTests.Lines reads them, with checks and engine events run between them.</summary>
-		class Steps : TextReader
+		/// <summary>Typed lines, with checks and the engine events that no typed line stands in for run between them.</summary>
+		internal class Steps : TextReader
 		{
 			readonly Queue<object> steps;
-			public Steps(IEnumerable<object> steps) { this.steps = new Queue<object>(steps); }
+			public Steps(IEnumerable<object> steps) { this.steps = new Queue<object>(steps.SelectMany(s => s is string line ? line.Split('\n') : new[] { s })); }
 			public override string ReadLine()
 			{
 				while (steps.Count > 0 && steps.Peek() is Action a) { steps.Dequeue(); a(); }
-				return steps.Count == 0 ? null : new GameTests.Lines((string)steps.Dequeue()).ReadLine();
+				return steps.Count == 0 ? null : (string)steps.Dequeue();
 			}
 		}
 
@@ -51,15 +51,14 @@ namespace Tests
 			};
 			Walk(false, Play.NewPrefs(), "click KickoffBtn SelectKickoff", "click Play1 SelectPlay1", "wait 0.3", "key Space", "key Space",
 				"end play", "click Play1 SelectPlay1", "wait 0.3", "key Space", "wait 0.7", catches,
-				// Root motion carries him 11 yards past the line, beyond the first-down line.
-				(Action)(() => runner.trans.position = new Vector3(runner.trans.position.x, 0, start + 5.5f)), "wait 0.5",
+				// He takes it some 8 yards behind the line and carries it 20, past the first-down line, and is tackled.
+				"carry 20", "wait 0.5",
 				(Action)(() =>
 				{
 					Assert.Same(runner.trans, g.cameraScript.target);
 					Assert.InRange(g.cameraScript.trans.position.z, runner.trans.position.z - 1.5f, runner.trans.position.z);
 					clockAtTackle = g.clock.text;
-					g.endPlay(PlayEndType.Tackle);
-				}), "wait 2.5",
+				}), "end play",
 				(Action)(() =>
 				{
 					Assert.Equal("1st & 10", g.downAndDist.text);
@@ -70,7 +69,7 @@ namespace Tests
 					Assert.NotEqual(clockAtTackle, g.clock.text);
 				}),
 				"click Play1 SelectPlay1", "wait 0.3", "key Space", "wait 0.7", catches,
-				(Action)(() => runner.trans.position = new Vector3(runner.trans.position.x, 0, 48.5f)), "wait 0.1",
+				"carry 100",
 				(Action)(() =>
 				{
 					Assert.False(g.playActive);

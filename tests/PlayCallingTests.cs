@@ -18,7 +18,7 @@ namespace Tests
 		static void TwoPlayers(params string[] lines)
 		{
 			string[] toGame = { "pad 1 connect", "pad 2 connect", "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click PlayerVsPlayerBtn PlayPlayerVsPlayer", "wait 1", "click Team3 Hover3", "click Team3 SetTeamChoice", "click Team7 Hover7", "click Team7 SetTeamChoice", "wait 0.8", "click Pro SelectDifficulty2", "wait 1" };
-			GameHost.Run("Title Screen", new GameTests.Lines(string.Join("\n", toGame.Concat(lines))), new StringWriter(), Play.NewPrefs());
+			GameHost.Run("Title Screen", new StringReader(string.Join("\n", toGame.Concat(lines))), new StringWriter(), Play.NewPrefs());
 		}
 
 		/// <summary>Each of the eleven took its row of the play: its block type and first waypoint, or its assignment and a rusher's or lane holder's spot.</summary>

@@ -59,9 +59,11 @@ namespace Tests
 		public void TeamHoverShowsLogoAndStarsThenOpponentAndDifficulty()
 		{
 			string[] shows = Play.Run("Title Screen", Play.NewPrefs(), "click QuickMatchBtn ShowQuickMatchTypes", "wait 0.6", "click PlayerVsAIBtn PlayPlayerVsAI", "wait 0.8", "show",
-				"click Team5 Hover5", "click Team5 SetTeamChoice", "click Team5 Hover5", "click Team6 Hover6", "show",
+				"click Pro SelectDifficulty2", "click Team5 Hover5", "click Team5 SetTeamChoice", "click Team5 Hover5", "click Team6 Hover6", "show",
 				"click Team6 SetTeamChoice", "wait 0.8", "click Pro SelectDifficulty2").Split("Scene: ");
 			Assert.Contains("Instructions: SELECT YOUR TEAM", shows[1]);
+			// The difficulty menu waits below the screen until both teams are picked.
+			Assert.Contains("No active button Pro SelectDifficulty2", shows[1]);
 			Assert.Contains("Instructions: SELECT YOUR OPPONENT", shows[2]);
 			Assert.Equal("SELECT YOUR DIFFICULTY", Engine.Live<TeamSelectionScript>().First().instructions.text);
 			// Chicago (5) has 3 passing stars, Cincinatti (6) 2 passing and 5 special teams stars.

@@ -79,8 +79,8 @@ namespace Host
 			Btn("KickoffBtn", h.matchupMenu, h, "SelectKickoff", "KICK OFF");
 			Btn("KickReturnBtn", h.matchupMenu, h, "SelectKickReturn", "RECEIVE");
 
-			// The halftime panel hangs from the screen's top left corner: at its centre for halftime, where
-			// ShowEndOfGame moves it for the end of the game.
+			// The halftime panel hangs from the screen's top left corner and sits at the screen's centre; the spot
+			// ShowEndOfGame moves it to for the end of the game is then on the screen too.
 			GameObject topLeft = Kit.Obj("TopLeftAnchor", hud);
 			topLeft.transform.localPosition = new Vector3(-Screen.width / 2f, Screen.height / 2f, 0);
 			h.halftimeBG = Kit.Hidden("Halftime", topLeft);

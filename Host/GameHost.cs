@@ -48,7 +48,7 @@ namespace Host
 					Engine.Step();
 					break;
 				case "click":
-					if (!Click(w[1], w[2], w.Length > 3 ? w[3] : null)) output.WriteLine("No active button " + w[1] + " " + w[2]);
+					if (!Click(w[1], w[2])) output.WriteLine("No active button " + w[1] + " " + w[2]);
 					Engine.Step();
 					break;
 				case "gui":
@@ -111,14 +111,11 @@ namespace Host
 		}
 
 		/// <summary>The NGUI button named so and bound to the handler calls it, while it is shown on the screen.</summary>
-		static bool Click(string objectName, string method, string arg)
+		static bool Click(string objectName, string method)
 		{
 			Button button = Engine.Live<Button>().FirstOrDefault(b => b.name == objectName && b.method == method && Shown(b));
 			if (button == null) return false;
-			MethodInfo m = button.target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
-			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(arg ?? button.argument, ps[0].ParameterType, CultureInfo.InvariantCulture) };
-			m.Invoke(button.target, args);
+			button.target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public).Invoke(button.target, null);
 			return true;
 		}
 
@@ -156,6 +153,5 @@ namespace Host
 	{
 		public MonoBehaviour target;
 		public string method;
-		public string argument;
 	}
 }

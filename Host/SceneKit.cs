@@ -33,11 +33,11 @@ namespace Host
 		}
 
 		/// <summary>A button object that calls target's method when clicked, while it is shown.</summary>
-		public static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method, string argument = null)
+		public static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method)
 		{
 			GameObject g = Obj(name, parent);
 			Button b = g.AddComponent<Button>();
-			b.target = target; b.method = method; b.argument = argument;
+			b.target = target; b.method = method;
 			return g;
 		}
 

@@ -66,7 +66,7 @@ public class ControllerManagerGame : MonoBehaviour {
             aimSlider.value = 0.3f;
             if (PersistentData.pd.gameType == GameType.QuickMatch && PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer) {
                 // aimSliderP2 is only assigned in a two-player quick match. In any other mode it
-                // stays null; player 2's trigger handling is only reached in that match.
+                // stays null.
                 aimSliderP2 = sliderP2.GetComponent<UISlider>();
                 aimSliderP2.value = 0.3f;
             }

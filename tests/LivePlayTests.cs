@@ -117,18 +117,21 @@ namespace Tests
 			Assert.Equal(0.35f, PlayerPrefs.GetFloat("AimSlider"), 3);
 			Assert.Equal(0.25f, PlayerPrefs.GetFloat("AimSliderP2"), 3);
 			Assert.Equal((0, 0), (PlayerPrefs.GetInt("SoundOn"), PlayerPrefs.GetInt("AnnouncerOn")));
-			// A restart starts with no sliders; the one-player match reads only the first pad's aim.
+			// A restart starts with no sliders; the one-player match reads only the first pad's aim,
+			// and player two's triggers in its menu leave the saved aim of pad two alone.
 			ControllerManagerGame.aimSliderP2 = null;
 			GameSetup g = null;
-			Walk(true, prefs, "pad 1 B", "pad 1 LeftShoulder", "wait 5", "pad 1 A", (Action)(() =>
+			Walk(2, GameTests.VsComputer, prefs, "pad 1 B", "pad 1 LeftShoulder", "wait 5", "pad 1 A", (Action)(() =>
 				{
 					g = GameSetup.self;
 					Assert.True(g.playActive);
 					Assert.Same(g.curUserPlayers.OrderBy(p => Vector3.Distance(p.transform.position, g.ball.transform.position)).First(), g.userPlayer);
 				}),
 				"end play", "pad 1 stick Left -1 0", "pad 1 stick Left 0 0", (Action)(() => Assert.Equal(new Vector3(-156, 205, 0), g.playsSelection.controllerScript.formIndicator.transform.localPosition)),
-				"pad 1 RightShoulder", "wait 0.3", "pad 1 A", "pad 1 X", "pad 1 B", "pad 1 trigger Right 1");
+				"pad 1 RightShoulder", "wait 0.3", "pad 1 A", "pad 1 X", "pad 1 B", "pad 1 trigger Right 1",
+				"pad 2 Start", "pad 2 B", "pad 2 trigger Left 1");
 			Assert.Equal(0.35f, ControllerManagerGame.aimSlider.value, 3);
+			Assert.Equal(0.25f, PlayerPrefs.GetFloat("AimSliderP2"), 3);
 			Assert.Same(g.curUserPlayers[3], g.userPlayer);
 			Assert.All(g.curUserScriptRef.Where(p => p.position == "LB"), p => Assert.Equal(4, p.anim.GetInteger("Shift")));
 		}

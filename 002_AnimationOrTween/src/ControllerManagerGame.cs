@@ -291,11 +291,11 @@ public class ControllerManagerGame : MonoBehaviour {
                 }
             }
             else if (menuPlayer == 2) {
-                if (GameInput.LTrigger_2.GetPressed()) {
+                if (GameInput.LTrigger_2.GetPressed() && aimSliderP2 != null) {
                     aimSliderP2.value -= 0.05f;
                     PlayerPrefs.SetFloat("AimSliderP2", aimSliderP2.value);
                 }
-                else if (GameInput.RTrigger_2.GetPressed()) {
+                else if (GameInput.RTrigger_2.GetPressed() && aimSliderP2 != null) {
                     aimSliderP2.value += 0.05f;
                     PlayerPrefs.SetFloat("AimSliderP2", aimSliderP2.value);
                 }

@@ -75,6 +75,10 @@ namespace Tests
 					Assert.False(g.playActive);
 					Assert.Equal("TOUCHDOWN", g.showMessageScript.staticText.text);
 					Assert.Same(g.audioPool.touchdown[0], g.announcerScript.audio.clip);
+					// With a second clip in the pool, either one is announced.
+					AudioClip second = g.audioPool.crowdCheer[0];
+					g.audioPool.touchdown = new[] { g.audioPool.touchdown[0], second };
+					Assert.Contains(second, Enumerable.Range(0, 64).Select(i => { g.announcerScript.PlayTouchdown(); return g.announcerScript.audio.clip; }).ToList());
 					Assert.Contains(g.qbAudioScript.audio.clip, g.audioPool.crowdCheer);
 					Assert.Equal(1, g.tds[runner.statsIndex]);
 				}), "wait 2.5");

@@ -34,7 +34,7 @@ public class AnnouncerScript : MonoBehaviour {
 	
 	public void PlayGameIntro()
 	{
-		PlayClip(audioPool.gameIntro[Random.Range(0, audioPool.gameIntro.Length-1)]);
+		PlayClip(audioPool.gameIntro[Random.Range(0, audioPool.gameIntro.Length)]);
 	}
 	
 	public void PlayPlayoffIntro(int round)
@@ -43,16 +43,16 @@ public class AnnouncerScript : MonoBehaviour {
 		switch (round)
 		{
 			case 1:
-				PlayClip(audioPool.playoffIntro1[Random.Range(0, audioPool.playoffIntro1.Length-1)]);
+				PlayClip(audioPool.playoffIntro1[Random.Range(0, audioPool.playoffIntro1.Length)]);
 				break;
 			case 2:
-				PlayClip(audioPool.playoffIntro2[Random.Range(0, audioPool.playoffIntro2.Length-1)]);
+				PlayClip(audioPool.playoffIntro2[Random.Range(0, audioPool.playoffIntro2.Length)]);
 				break;
 			case 3:
-				PlayClip(audioPool.playoffIntro3[Random.Range(0, audioPool.playoffIntro3.Length-1)]);
+				PlayClip(audioPool.playoffIntro3[Random.Range(0, audioPool.playoffIntro3.Length)]);
 				break;
 			case 4:
-				PlayClip(audioPool.playoffIntro4[Random.Range(0, audioPool.playoffIntro4.Length-1)]);
+				PlayClip(audioPool.playoffIntro4[Random.Range(0, audioPool.playoffIntro4.Length)]);
 				break;
 			
 		}
@@ -74,10 +74,10 @@ public class AnnouncerScript : MonoBehaviour {
 				if (Random.Range(0,100) > 85)
 					return;
 			
-				PlayClip(audioPool.firstDown[Random.Range(0, audioPool.firstDown.Length-1)]);
+				PlayClip(audioPool.firstDown[Random.Range(0, audioPool.firstDown.Length)]);
 			}
 			else{
-				PlayClip(audioPool.firstGoal[Random.Range(0, audioPool.firstGoal.Length-1)]);
+				PlayClip(audioPool.firstGoal[Random.Range(0, audioPool.firstGoal.Length)]);
 			}
 		}
 		
@@ -87,18 +87,18 @@ public class AnnouncerScript : MonoBehaviour {
 			// Above 12 picks the long pool and below 4 the short pool. Values from 4 to 12
 			// inclusive get the generic clip, which may be skipped.
 			if (distToFirst > 12.0f){
-				PlayClip(audioPool.secondLong[Random.Range(0, audioPool.secondLong.Length-1)]);
+				PlayClip(audioPool.secondLong[Random.Range(0, audioPool.secondLong.Length)]);
 			}
 			
 			else if (distToFirst < 4.0f){
-				PlayClip(audioPool.secondShort[Random.Range(0, audioPool.secondShort.Length-1)]);
+				PlayClip(audioPool.secondShort[Random.Range(0, audioPool.secondShort.Length)]);
 			}
 			else{
 				// Plays on 67 of 100 rolls.
 				if (Random.Range(0,100) > 66)
 					return;
 				
-				PlayClip(audioPool.secondDown[Random.Range(0, audioPool.secondDown.Length-1)]);
+				PlayClip(audioPool.secondDown[Random.Range(0, audioPool.secondDown.Length)]);
 			}
 		}
 		
@@ -106,53 +106,53 @@ public class AnnouncerScript : MonoBehaviour {
 		else if (mainScript.down == 3){
 			
 			if (distToFirst > 12.0f){
-				PlayClip(audioPool.thirdLong[Random.Range(0, audioPool.thirdLong.Length-1)]);
+				PlayClip(audioPool.thirdLong[Random.Range(0, audioPool.thirdLong.Length)]);
 			}
 			else if (distToFirst < 4.0f){
-				PlayClip(audioPool.thirdShort[Random.Range(0, audioPool.thirdShort.Length-1)]);
+				PlayClip(audioPool.thirdShort[Random.Range(0, audioPool.thirdShort.Length)]);
 			}
 			else{
 				if (Random.Range(0,100) > 85)
 					return;
 				
-				PlayClip(audioPool.thirdDown[Random.Range(0, audioPool.thirdDown.Length-1)]);
+				PlayClip(audioPool.thirdDown[Random.Range(0, audioPool.thirdDown.Length)]);
 			}
 		}
 		
 		// 4TH AND
 		else{
 			if (distToFirst > 12.0f){
-				PlayClip(audioPool.fourthLong[Random.Range(0, audioPool.fourthLong.Length-1)]);
+				PlayClip(audioPool.fourthLong[Random.Range(0, audioPool.fourthLong.Length)]);
 			}
 			else if (distToFirst < 4.0f){
-				PlayClip(audioPool.fourthShort[Random.Range(0, audioPool.fourthShort.Length-1)]);
+				PlayClip(audioPool.fourthShort[Random.Range(0, audioPool.fourthShort.Length)]);
 			}
 			else{
 				if (Random.Range(0,100) > 85)
 					return;
-				PlayClip(audioPool.fourthDown[Random.Range(0, audioPool.fourthDown.Length-1)]);
+				PlayClip(audioPool.fourthDown[Random.Range(0, audioPool.fourthDown.Length)]);
 			}
 		}
 	}
 	
 	public void PlayTwoPointConSel()
 	{
-		PlayClip(audioPool.twoPointConSel[Random.Range(0, audioPool.twoPointConSel.Length-1)]);
+		PlayClip(audioPool.twoPointConSel[Random.Range(0, audioPool.twoPointConSel.Length)]);
 	}
 	
 	public void PlayMadeTwoPointCon()
 	{
-		PlayClip(audioPool.madeTwoPointCon[Random.Range(0, audioPool.madeTwoPointCon.Length-1)]);
+		PlayClip(audioPool.madeTwoPointCon[Random.Range(0, audioPool.madeTwoPointCon.Length)]);
 	}
 	
 	public void PlayFailedTwoPointCon()
 	{
-		PlayClip(audioPool.failedTwoPointCon[Random.Range(0, audioPool.failedTwoPointCon.Length-1)]);
+		PlayClip(audioPool.failedTwoPointCon[Random.Range(0, audioPool.failedTwoPointCon.Length)]);
 	}
 	
 	public void PlayFailed4thDownCon()
 	{
-		PlayClip(audioPool.failed4thDownCon[Random.Range(0, audioPool.failed4thDownCon.Length-1)]);
+		PlayClip(audioPool.failed4thDownCon[Random.Range(0, audioPool.failed4thDownCon.Length)]);
 	}
 	
 	public void PlayBigHit()
@@ -160,7 +160,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 60)
 			return;
 		
-		PlayClip(audioPool.bigHits[Random.Range(0, audioPool.bigHits.Length-1)]);
+		PlayClip(audioPool.bigHits[Random.Range(0, audioPool.bigHits.Length)]);
 	}
 	
 	public void PlayBlitz()
@@ -168,7 +168,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 60)
 			return;
 		
-		PlayClip(audioPool.blitz[Random.Range(0, audioPool.blitz.Length-1)]);
+		PlayClip(audioPool.blitz[Random.Range(0, audioPool.blitz.Length)]);
 	}
 	
 	public void PlayBulletPass()
@@ -177,12 +177,12 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 46)
 			return;
 		
-		PlayClip(audioPool.bulletPass[Random.Range(0, audioPool.bulletPass.Length-1)]);
+		PlayClip(audioPool.bulletPass[Random.Range(0, audioPool.bulletPass.Length)]);
 	}
 	
 	public void PlayCompletedLong()
 	{
-		PlayClip(audioPool.completedLong[Random.Range(0, audioPool.completedLong.Length-1)]);
+		PlayClip(audioPool.completedLong[Random.Range(0, audioPool.completedLong.Length)]);
 	}
 	
 	public void PlayCompletedPass()
@@ -190,23 +190,23 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 50)
 			return;
 		
-		PlayClip(audioPool.completedPass[Random.Range(0, audioPool.completedPass.Length-1)]);
+		PlayClip(audioPool.completedPass[Random.Range(0, audioPool.completedPass.Length)]);
 	}
 	
 	public void PlayDeflectedPass()
 	{	
 		audio.Stop();
-		PlayClip(audioPool.deflectedPass[Random.Range(0, audioPool.deflectedPass.Length-1)]);
+		PlayClip(audioPool.deflectedPass[Random.Range(0, audioPool.deflectedPass.Length)]);
 	}
 	
 	public void PlayDroppedPass()
 	{
-		PlayClip(audioPool.droppedPass[Random.Range(0, audioPool.droppedPass.Length-1)]);
+		PlayClip(audioPool.droppedPass[Random.Range(0, audioPool.droppedPass.Length)]);
 	}
 	
 	public void PlayEndGame()
 	{
-		PlayClip(audioPool.endGame[Random.Range(0, audioPool.endGame.Length-1)]);
+		PlayClip(audioPool.endGame[Random.Range(0, audioPool.endGame.Length)]);
 	}
 	
 	public void PlayWonAxisBowl()
@@ -218,23 +218,23 @@ public class AnnouncerScript : MonoBehaviour {
 	
 	public void PlayFgAttempt()
 	{
-		PlayClip(audioPool.fgAttempt[Random.Range(0, audioPool.fgAttempt.Length-1)]);
+		PlayClip(audioPool.fgAttempt[Random.Range(0, audioPool.fgAttempt.Length)]);
 	}
 	
 	public void PlayFgSelection()
 	{
-		PlayClip(audioPool.fgSelection[Random.Range(0, audioPool.fgSelection.Length-1)]);
+		PlayClip(audioPool.fgSelection[Random.Range(0, audioPool.fgSelection.Length)]);
 	}
 	
 	public void PlayFirstKickoff()
 	{
-		PlayClip(audioPool.firstKickoff[Random.Range(0, audioPool.firstKickoff.Length-1)]);
+		PlayClip(audioPool.firstKickoff[Random.Range(0, audioPool.firstKickoff.Length)]);
 	}
 	
 	public void PlayFumble()
 	{
 		audio.Stop();
-		PlayClip(audioPool.fumble[Random.Range(0, audioPool.fumble.Length-1)]);
+		PlayClip(audioPool.fumble[Random.Range(0, audioPool.fumble.Length)]);
 	}
 	
 	
@@ -243,7 +243,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 60)
 			return;
 		
-		PlayClip(audioPool.handoff[Random.Range(0, audioPool.handoff.Length-1)]);
+		PlayClip(audioPool.handoff[Random.Range(0, audioPool.handoff.Length)]);
 	}
 	
 	public void PlayIncomplete()
@@ -251,17 +251,17 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 60)
 			return;
 		
-		PlayClip(audioPool.incomplete[Random.Range(0, audioPool.incomplete.Length-1)]);
+		PlayClip(audioPool.incomplete[Random.Range(0, audioPool.incomplete.Length)]);
 	}
 	
 	public void PlayInterception()
 	{
-		PlayClip(audioPool.interception[Random.Range(0, audioPool.interception.Length-1)]);
+		PlayClip(audioPool.interception[Random.Range(0, audioPool.interception.Length)]);
 	}
 	
 	public void PlayKickoffSelection()
 	{
-		PlayClip(audioPool.kickoffSelection[Random.Range(0, audioPool.kickoffSelection.Length-1)]);
+		PlayClip(audioPool.kickoffSelection[Random.Range(0, audioPool.kickoffSelection.Length)]);
 	}
 	
 	public void PlayLongPass()
@@ -269,17 +269,17 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 80)
 			return;
 		
-		PlayClip(audioPool.longPass[Random.Range(0, audioPool.longPass.Length-1)]);
+		PlayClip(audioPool.longPass[Random.Range(0, audioPool.longPass.Length)]);
 	}
 	
 	public void PlayMadeFG()
 	{
-		PlayClip(audioPool.madeFG[Random.Range(0, audioPool.madeFG.Length-1)]);
+		PlayClip(audioPool.madeFG[Random.Range(0, audioPool.madeFG.Length)]);
 	}
 	
 	public void PlayMissedFG()
 	{
-		PlayClip(audioPool.missedFG[Random.Range(0, audioPool.missedFG.Length-1)]);
+		PlayClip(audioPool.missedFG[Random.Range(0, audioPool.missedFG.Length)]);
 	}
 	
 	public void PlayNormalTackle()
@@ -288,7 +288,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 42)
 			return;
 		
-		PlayClip(audioPool.normalTackle[Random.Range(0, audioPool.normalTackle.Length-1)]);
+		PlayClip(audioPool.normalTackle[Random.Range(0, audioPool.normalTackle.Length)]);
 	}
 	
 	public void PlayPassPlayStart()
@@ -296,17 +296,17 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 50)
 			return;
 		
-		PlayClip(audioPool.passPlayStart[Random.Range(0, audioPool.passPlayStart.Length-1)]);
+		PlayClip(audioPool.passPlayStart[Random.Range(0, audioPool.passPlayStart.Length)]);
 	}
 	
 	public void PlayPlayOverAfterLongGain()
 	{
-		PlayClip(audioPool.playOverAfterLongGain[Random.Range(0, audioPool.playOverAfterLongGain.Length-1)]);
+		PlayClip(audioPool.playOverAfterLongGain[Random.Range(0, audioPool.playOverAfterLongGain.Length)]);
 	}
 	
 	public void PlayPuntSelection()
 	{
-		PlayClip(audioPool.puntSelection[Random.Range(0, audioPool.puntSelection.Length-1)]);
+		PlayClip(audioPool.puntSelection[Random.Range(0, audioPool.puntSelection.Length)]);
 	}
 	
 	public void PlayQbInPocket()
@@ -314,7 +314,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 62)
 			return;
 		
-		PlayClip(audioPool.qbInPocket[Random.Range(0, audioPool.qbInPocket.Length-1)]);
+		PlayClip(audioPool.qbInPocket[Random.Range(0, audioPool.qbInPocket.Length)]);
 	}
 	
 	public void PlayQbSccrambling()
@@ -322,7 +322,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 71)
 			return;
 		
-		PlayClip(audioPool.qbSccrambling[Random.Range(0, audioPool.qbSccrambling.Length-1)]);
+		PlayClip(audioPool.qbSccrambling[Random.Range(0, audioPool.qbSccrambling.Length)]);
 	}
 	
 	public void PlayRunningOOB()
@@ -330,7 +330,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 60)
 			return;
 		
-		PlayClip(audioPool.runningOOB[Random.Range(0, audioPool.runningOOB.Length-1)]);
+		PlayClip(audioPool.runningOOB[Random.Range(0, audioPool.runningOOB.Length)]);
 	}
 	
 	public void PlayRunningWithBall()
@@ -338,17 +338,17 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 50)
 			return;
 		
-		PlayClip(audioPool.runningWithBall[Random.Range(0, audioPool.runningWithBall.Length-1)]);
+		PlayClip(audioPool.runningWithBall[Random.Range(0, audioPool.runningWithBall.Length)]);
 	}
 	
 	public void PlaySacked()
 	{
-		PlayClip(audioPool.sacked[Random.Range(0, audioPool.sacked.Length-1)]);
+		PlayClip(audioPool.sacked[Random.Range(0, audioPool.sacked.Length)]);
 	}
 	
 	public void PlaySafety()
 	{
-		PlayClip(audioPool.safety[Random.Range(0, audioPool.safety.Length-1)]);
+		PlayClip(audioPool.safety[Random.Range(0, audioPool.safety.Length)]);
 	}
 	
 	public void PlayScreenPass()
@@ -356,7 +356,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 62)
 			return;
 		
-		PlayClip(audioPool.screenPass[Random.Range(0, audioPool.screenPass.Length-1)]);
+		PlayClip(audioPool.screenPass[Random.Range(0, audioPool.screenPass.Length)]);
 	}
 	
 	public void PlayShortPass()
@@ -364,7 +364,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 60)
 			return;
 		
-		PlayClip(audioPool.shortPass[Random.Range(0, audioPool.shortPass.Length-1)]);
+		PlayClip(audioPool.shortPass[Random.Range(0, audioPool.shortPass.Length)]);
 	}
 	
 	public void PlayTackleBroken()
@@ -372,7 +372,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 72)
 			return;
 		
-		PlayClip(audioPool.tackleBroken[Random.Range(0, audioPool.tackleBroken.Length-1)]);
+		PlayClip(audioPool.tackleBroken[Random.Range(0, audioPool.tackleBroken.Length)]);
 	}
 	
 	public void PlayTackledForLoss()
@@ -380,7 +380,7 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 80)
 			return;
 		
-		PlayClip(audioPool.tackledForLoss[Random.Range(0, audioPool.tackledForLoss.Length-1)]);
+		PlayClip(audioPool.tackledForLoss[Random.Range(0, audioPool.tackledForLoss.Length)]);
 	}
 	
 	public void PlayThrowingTheBall()
@@ -388,13 +388,13 @@ public class AnnouncerScript : MonoBehaviour {
 		if (Random.Range(0,100) > 50)
 			return;
 		
-		PlayClip(audioPool.throwingTheBall[Random.Range(0, audioPool.throwingTheBall.Length-1)]);
+		PlayClip(audioPool.throwingTheBall[Random.Range(0, audioPool.throwingTheBall.Length)]);
 	}
 	
 	public void PlayTouchdown()
 	{
 		audio.Stop();
-		PlayClip(audioPool.touchdown[Random.Range(0, audioPool.touchdown.Length-1)]);
+		PlayClip(audioPool.touchdown[Random.Range(0, audioPool.touchdown.Length)]);
 	}
 	
 }

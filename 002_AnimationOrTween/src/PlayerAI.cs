@@ -204,13 +204,12 @@ public class PlayerAI : MonoBehaviour {
 					audio.clip = audioPool.tackle[0];
 					break;
 				case 1:
-					// Random.Range with ints excludes the upper bound, so the last clip in each
-					// array is never chosen; tackle needs at least three clips for this range to
-					// be non-empty.
-					audio.clip = audioPool.tackle[Random.Range(1, audioPool.tackle.Length - 1)];
+					// Random.Range with ints excludes the upper bound, so any clip after the first
+					// may be chosen; tackle needs at least two clips.
+					audio.clip = audioPool.tackle[Random.Range(1, audioPool.tackle.Length)];
 					break;
 				case 2:
-					audio.clip = audioPool.block[Random.Range(0, audioPool.block.Length - 1)];// makes sounds for blocks
+					audio.clip = audioPool.block[Random.Range(0, audioPool.block.Length)];// makes sounds for blocks
 					break;
 			}
 			audio.Play();

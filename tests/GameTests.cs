@@ -49,6 +49,18 @@ namespace Tests
 			Assert.DoesNotContain("KickReturnBtn", output.Substring(output.IndexOf("namesOff1")));
 			Assert.False(g.userOnOffense);
 			Assert.True(g.playsSelection.defPlayGraphics[8].activeInHierarchy);
+
+			// Mods without one of the announcer's folders still fill the pools of the others.
+			string root = Directory.GetCurrentDirectory(), copy = Path.GetDirectoryName(Play.NewPrefs());
+			foreach (string f in Directory.GetFiles("Mods", "*", SearchOption.AllDirectories).Where(f => !f.Contains("blitz")))
+			{
+				Directory.CreateDirectory(Path.Combine(copy, Path.GetDirectoryName(f)));
+				File.Copy(f, Path.Combine(copy, f));
+			}
+			Directory.SetCurrentDirectory(copy);
+			try { Match(VsComputer); }
+			finally { Directory.SetCurrentDirectory(root); }
+			Assert.Single(GameSetup.self.audioPool.touchdown);
 		}
 
 		[Fact]

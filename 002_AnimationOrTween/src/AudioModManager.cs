@@ -309,6 +309,9 @@ public class AudioModManager : MonoBehaviour {
 			//grab each file name from the directory audioPath
 			filePath = (audioPath + localPath + "/" + ao.Key + "/");
 			var info = new DirectoryInfo(filePath);
+			//A category without a folder keeps the clips it has
+			if (!info.Exists)
+				continue;
 			var fileInfo = info.GetFiles();
 			//Fileinfo contains an array of FileINfo which version has file names in them
 			foreach (FileInfo file in fileInfo)
@@ -331,7 +334,7 @@ public class AudioModManager : MonoBehaviour {
 		if (audioDict.TryGetValue (key, out ao))
 		{
 			//grab each file name from the directory audioPath
-			filePath = (audioPath + key + "/");
+			filePath = (audioPath + ao.localPath + "/" + key + "/");
 			var info = new DirectoryInfo(filePath);
 			var fileInfo = info.GetFiles();
 			//Fileinfo contains an array of FileINfo which version has file names in them

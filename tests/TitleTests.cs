@@ -128,16 +128,18 @@ namespace Tests
 			string prefs = Play.NewPrefs();
 			try
 			{
-				string output = Play.Run("Title Screen", prefs, "gui Change Inputs", "gui W", "wait 0.2", "key I", "wait 0.1", "show");
+				// A key pressed within 0.125 seconds of picking the next cell is not taken; one pressed later is.
+				string output = Play.Run("Title Screen", prefs, "gui Change Inputs", "gui W", "wait 0.2", "key I", "wait 0.1", "show", "gui S", "key K", "wait 0.2", "key L", "wait 0.1");
 				Assert.Contains(Up("I"), output);
 				Assert.Equal("I,UpArrow", PlayerPrefs.GetString("Input-Up_1"));
+				Assert.Equal("L,DownArrow", PlayerPrefs.GetString("Input-Down_1"));
 				Assert.Equal(AllKeysButtonsAndAxes.I, new InputAction("Up_1", PlayerIndex.One, AllKeysButtonsAndAxes.W, AllKeysButtonsAndAxes.UpArrow).inputs[0]);
 
 				output = Play.Run("Title Screen", prefs, "gui Change Inputs", "show", "gui X", "wait 0.1", "show");
 				Assert.True(output.IndexOf(Up("I")) >= 0 && output.IndexOf(Up("I")) < output.IndexOf(Up("W")));
 				Assert.False(PlayerPrefs.HasKey("Input-Up_1"));
 			}
-			finally { GameInput.Up_1.DeleteFromPlayerPrefs(); }
+			finally { GameInput.Up_1.DeleteFromPlayerPrefs(); GameInput.Down_1.DeleteFromPlayerPrefs(); }
 		}
 
 		[Fact]

@@ -631,11 +631,11 @@ public class InputEditorWindow : MonoBehaviour
     {
         AllKeysButtonsAndAxes pressed = InputValues.CurrentPressedKey(playerIndex);
         // The timer is one field shared by all rows and players. It grows only while this returns
-        // false and is never reset here, so the delay applies only until a total of 0.125 seconds
-        // has passed.
+        // false and starts again from 0 once a key is taken, so each rebind waits 0.125 seconds.
         if (pressed != AllKeysButtonsAndAxes.None && timer >= 0.125f)
         {
             key = pressed;
+            timer = 0;
             return true;
         }
         else

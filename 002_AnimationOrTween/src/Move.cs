@@ -37,7 +37,7 @@ public class Move : MonoBehaviour
     void OnGUI()
     {
         // The tag is anchored two units above the character. Screen-space y points up while GUI y
-        // points down, so the label position is not flipped here.
+        // points down, so the label's y is flipped against the screen's height.
         Vector3 point2D = PlayerCamera.WorldToScreenPoint(transform.position + Vector3.up * 2);
         string user = "<color=Blue>";
         switch (player)
@@ -57,6 +57,6 @@ public class Move : MonoBehaviour
         }
         user += "</color>";
         // The 50x20 rectangle is centred on the point by subtracting half its width and height.
-        GUI.Label(new Rect(point2D.x - 25, point2D.y - 10, 50, 20), user);
+        GUI.Label(new Rect(point2D.x - 25, Screen.height - point2D.y - 10, 50, 20), user);
     }
 }

@@ -28,7 +28,9 @@ public class AchievementManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{	
-		steamManager = GameObject.FindGameObjectWithTag("SteamManager").GetComponent<SteamManager>();
+		GameObject steamObject = GameObject.FindGameObjectWithTag("SteamManager");
+		if (steamObject != null)
+			steamManager = steamObject.GetComponent<SteamManager>();
 	}
 	
 	void DeleteAllAchievements()

@@ -51,8 +51,10 @@ namespace Tests
 		{
 			// Three stoppages for the user by T, the button and T after a tackle that let the clock run; a fourth is refused;
 			// under a minute left in the first half the computer calls one when its ball carrier is tackled with the clock running.
+			// The snap the timeout stopped does not come back to snap the next play early.
 			Run(Play.NewPrefs(), VsComputer, "click KickReturnBtn SelectKickReturn", "click Play2 SelectPlay2", "wait 5", "end play", "click Play1 SelectPlay1", "wait 5", catchesToss,
-				"end play", "key T", "click Play1 SelectPlay1", "click TimeoutBtn CallTimeout", "click Play1 SelectPlay1", "key T", "click Play1 SelectPlay1", "key T", "wait 250", catchesToss, "end play");
+				"end play", "key T", "click Play1 SelectPlay1", "click TimeoutBtn CallTimeout", "wait 2.9", "click Play1 SelectPlay1", "wait 1.7",
+				(Action)(() => Assert.False(GameSetup.self.playActive)), "key T", "click Play1 SelectPlay1", "key T", "wait 250", catchesToss, "end play");
 			GameSetup g = GameSetup.self;
 			Assert.Equal((0, 2), (g.userTimeouts, g.compTimeouts));
 			Assert.Equal(new[] { false, false, false, true, true, false }, Icons());

@@ -173,6 +173,8 @@ public class GameSetup : MonoBehaviour {
 	public int qbCompP2, qbAttP2, qbTDsP2, qbIntsP2;
 	
 	private bool checkForEnd, timeoutCalled, timeoutCalledP2;
+	// The computer's pending snap, so a timeout can stop it.
+	private IEnumerator aiSnap;
 	
 	public bool getBallAtHalf, extendTime;
 	
@@ -661,9 +663,7 @@ public class GameSetup : MonoBehaviour {
 			
 				showMessageScript.ShowMessage("TIMEOUT");
 			
-				// StopCoroutine is given a new IEnumerator instance, not the running one. The snap
-				// is actually stopped by the timeoutCalled check inside AI_SnapBall.
-				StopCoroutine(AI_SnapBall());
+				if (aiSnap != null) { StopCoroutine(aiSnap); }
 				
 			}
 			//Called by computer
@@ -689,7 +689,7 @@ public class GameSetup : MonoBehaviour {
 			
 				showMessageScript.ShowMessage("TIMEOUT");
 				
-				StopCoroutine(AI_SnapBall());
+				if (aiSnap != null) { StopCoroutine(aiSnap); }
 			}
 			//Called by second player using quick match
 			else if (!timeoutCalledP2 && player == "P2" && compTimeouts > 0) {
@@ -723,7 +723,7 @@ public class GameSetup : MonoBehaviour {
 			
 				showMessageScript.ShowMessage("TIMEOUT");
 			
-				StopCoroutine(AI_SnapBall());
+				if (aiSnap != null) { StopCoroutine(aiSnap); }
 				
 			}
 			
@@ -2724,13 +2724,13 @@ public class GameSetup : MonoBehaviour {
 				else { setUserPlayerP2(savedCompPlayer); }
 			}
 			else if (PersistentData.pd.quickMatchType == QuickMatchType.CoachMode && !audible) {
-				StartCoroutine(AI_SnapBall());
+				StartCoroutine(aiSnap = AI_SnapBall());
 			}
 		}
 		else {
 			if (playType == PlayType.Kickoff || PersistentData.pd.quickMatchType == QuickMatchType.CoachMode) { setUserPlayer(-1); }
 			else { setUserPlayer(savedUserPlayer); }
-			if (!audible && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) { StartCoroutine(AI_SnapBall()); }
+			if (!audible && PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) { StartCoroutine(aiSnap = AI_SnapBall()); }
 		}
 		
 		if (playType == PlayType.Kickoff || playType == PlayType.FG) {
@@ -2933,7 +2933,7 @@ public class GameSetup : MonoBehaviour {
 		
 		if (!timeoutCalled && !timeoutCalledP2) {
 			if (allowSnap && !hotRouteScript.selectingHTRec) { snapBall(); }
-			else { StartCoroutine(AI_SnapBall()); }
+			else { StartCoroutine(aiSnap = AI_SnapBall()); }
 		}
 	}
 	

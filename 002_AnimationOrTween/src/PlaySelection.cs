@@ -482,8 +482,8 @@ public class PlaySelection : MonoBehaviour
         if ( offPlayHeader.activeInHierarchy )
         {
             HideDefensivePlays();
-            // Kickoff (8) has no flip buttons.
-            if ( currentFormation != 8 )
+            // Special offense (7) and kickoff (8) have no flip buttons.
+            if ( currentFormation < 7 )
             {
                 ShowFlipBtns();
             }

@@ -1553,20 +1553,20 @@ public class PlayerAI : MonoBehaviour {
 			
 			target = new Vector3(-12.7f, 0, ydist + mainScript.ballScript.trans.position.z + .2f);
 		} else if(dest.z > 52.5f) {
+			// End-line spots are projected from the passer, index 5 of this receiver's team.
+			PlayerAI passer = onUserTeam ? mainScript.curUserScriptRef[5] : mainScript.curCompScriptRef[5];
 			if(dest.x > 0) {
 				float angle = ballScript.ballRotation;
-				// End-line spots are projected from the user's index-5 player regardless of which
-				// side is passing.
-				float distB = 52.5f - mainScript.curUserScriptRef[5].trans.position.z;
+				float distB = 52.5f - passer.trans.position.z;
 				float xdist = Mathf.Tan(angle * Mathf.Deg2Rad) * distB;
 				
-				target = new Vector3(mainScript.curUserScriptRef[5].trans.position.x + xdist, 0, 52.5f);
+				target = new Vector3(passer.trans.position.x + xdist, 0, 52.5f);
 			} else {
 				float angle = 360 - ballScript.ballRotation;
-				float distB = 52.5f - mainScript.curUserScriptRef[5].trans.position.z;
+				float distB = 52.5f - passer.trans.position.z;
 				float xdist = Mathf.Tan(angle * Mathf.Deg2Rad) * distB;
 				
-				target = new Vector3(mainScript.curUserScriptRef[5].trans.position.x - xdist, 0, 52.5f);
+				target = new Vector3(passer.trans.position.x - xdist, 0, 52.5f);
 			}
 		}
 	}

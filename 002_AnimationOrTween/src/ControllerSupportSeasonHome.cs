@@ -87,7 +87,7 @@ public class ControllerSupportSeasonHome : MonoBehaviour
 			if(seasonScript.scrollBar.value > 0)
 				seasonScript.scrollBar.value -= 0.01f;
 		}
-		else if(allowMove && GameInput.Vertical_1.GetAxis() < -0.5f)
+		else if(GameInput.Vertical_1.GetAxis() < -0.5f)
 		{
 			//Move the leaderboard down
 			if(seasonScript.scrollBar.value < 1)

@@ -797,9 +797,9 @@ public class PlayerAI : MonoBehaviour {
 				} else {
 					//Play Tackle Broken Here
 					mainScript.announcerScript.PlayTackleBroken();
-					// A broken tackle sets the timer to 29; the next frame's +2 ends the tackle
+					// A broken tackle sets the timer to 28; the next frame's +2 ends the tackle
 					// and this defender cannot resolve again without a new checkForBeginTackle.
-					tackleTimer = 29;
+					tackleTimer = 28;
 				}
 				
 				return true;
@@ -1430,7 +1430,7 @@ public class PlayerAI : MonoBehaviour {
 			}
 		}
 		
-		if(offBlk < defBrk) {
+		if(offBlk <= defBrk) {
 			offBlk = defBrk+1;
 		}
 		

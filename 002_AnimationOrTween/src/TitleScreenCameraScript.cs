@@ -22,7 +22,7 @@ public class TitleScreenCameraScript : MonoBehaviour {
 
 	private void Update()
 	{
-        Vector3 daCenter = (sunrise.position + sunset.position) * 0.05f;
+        Vector3 daCenter = (sunrise.position + sunset.position) * 0.5f;
         daCenter -= new Vector3(0, 1, 0);
         Vector3 riseRelCenter = sunrise.position - daCenter;
         Vector3 setRelCenter = sunset.position - daCenter;

@@ -64,11 +64,11 @@ public class PersistentData : MonoBehaviour
         {
             string text = File.ReadAllText( "Mods/Player Stats/" + teamFiles[ i ] );
             string[ ] split = text.Split( '\n' );
-            // Line 33 of each stats file holds the star ratings, '*'-separated; more than 6 values
-            // overflow teamRatings.
-            string[ ] levels = split[ 33 ].Split( '*' );
+            // Line 33 of each stats file holds the star ratings, '*'-separated; values past the
+            // sixth and empty fields are passed over.
+            string[ ] levels = split[ 33 ].Split( new[ ] { '*' }, System.StringSplitOptions.RemoveEmptyEntries );
 
-            for ( int j = 0; j < levels.Length; j++ )
+            for ( int j = 0; j < levels.Length && j < teamRatings.GetLength( 1 ); j++ )
             {
                 teamRatings[ i, j ] = ( short )( int.Parse( levels[ j ].Trim( '\t', ' ' ) ) );
             }

@@ -1561,9 +1561,8 @@ public class GameSetup : MonoBehaviour {
 					
 						scale += (Vector3.Distance(ballHolderScript.trans.position, passCircleTrans.position) * 0.085f);
 						
-						// With integer arithmetic this factor is 1 for any accuracy from 0 to 99,
-						// because (99 - acc) / 100 rounds down to 0.
-						scale *= (1 + (99 - ballHolderScript.getThrowingAccuracy()) / 100);
+						// Each point of accuracy below 99 widens the circle by 1%.
+						scale *= (1 + (99 - ballHolderScript.getThrowingAccuracy()) / 100f);
 					
 						// The scale eases toward the target by 0.085 per step, and only when more
 						// than 0.05 away, so the circle does not flicker.
@@ -1835,10 +1834,10 @@ public class GameSetup : MonoBehaviour {
 					
 					// The crowd cheers only for the home side: whenever the home team scored,
 					// whether on offence or by return.
-					if (soundOn && userIsHomeTeam && (userOnOffense || (!userOnOffense && turnover))) {
+					if (soundOn && userIsHomeTeam && ((userOnOffense && !turnover) || (!userOnOffense && turnover))) {
 						qbAudioScript.playCrowdCheer();
 					}
-					else if (soundOn && !userIsHomeTeam && (!userOnOffense || (userOnOffense && turnover))) {
+					else if (soundOn && !userIsHomeTeam && ((!userOnOffense && !turnover) || (userOnOffense && turnover))) {
 						qbAudioScript.playCrowdCheer();
 					}
 				}
@@ -2782,7 +2781,7 @@ public class GameSetup : MonoBehaviour {
 				power = (power + diffRange) / 2;
 				
 				if (playType == PlayType.FG) {
-					float var = userDifficulty / 20;
+					float var = userDifficulty / 20f;
 					angle = Random.Range(-2f - var, 2f + var);
 				}
 				else {
@@ -3065,9 +3064,7 @@ public class GameSetup : MonoBehaviour {
 				axisScript.FaceDirection(ballHolder, passDestination);
 			}
 			
-			// The passer is turned toward the raw hit point as a direction vector, not toward the
-			// offset from the passer.
-			Quaternion targetRotation = Quaternion.LookRotation(hit.point, Vector3.up);
+			Quaternion targetRotation = Quaternion.LookRotation(hit.point - ballHolderScript.trans.position, Vector3.up);
 			ballHolderScript.rigidbd.MoveRotation(targetRotation);
 			
 			if (userOnOffense) {
@@ -3208,10 +3205,8 @@ public class GameSetup : MonoBehaviour {
 			curCompScriptRef[5].reachedGoal = true;
 			curCompScriptRef[5].circle.gameObject.renderer.enabled = false;
 			
-			// In this branch the flags are set on the user side's slot 5, not the computer
-			// passer's.
-			curUserScriptRef[5].blockType = 1;
-			curUserScriptRef[5].caughtAnim = false;
+			curCompScriptRef[5].blockType = 1;
+			curCompScriptRef[5].caughtAnim = false;
 		}
 		anim.SetLayerWeight(1,1);
 		anim.SetBool(hash.hasBallBool, false);
@@ -3259,9 +3254,7 @@ public class GameSetup : MonoBehaviour {
 				if (Mathf.Abs(attackTeam[i].trans.position.x - ballOnHash) > 4.5f) { //make sure the receiver is NOT in the center of the field
 					float minDist = 100;
 					for (int j = 0; j < 11; j++) {
-						// Which defenders count is decided by the user side's isBlocking flags,
-						// even when defTeam is the computer side.
-						if (!curUserScriptRef[j].isBlocking) {
+						if (!defTeam[j].isBlocking) {
 							
 							float dist = Vector3.Distance (attackTeam[i].trans.position, defTeam[j].trans.position);
 							Vector3 distVec = defTeam[j].trans.position - attackTeam[i].trans.position;
@@ -3293,7 +3286,7 @@ public class GameSetup : MonoBehaviour {
 						Vector3 tempPassDest = attackTeam[i].trans.position + attackTeam[i].trans.forward*dist;
 						
 						// The lead point is clamped to z 52.5, inside the end zone.
-						if (tempPassDest.z > 52.5f) { tempPassDest = new Vector3(passDestination.x, 0f, 52.5f); }
+						if (tempPassDest.z > 52.5f) { tempPassDest = new Vector3(tempPassDest.x, 0f, 52.5f); }
 						
 						float range = threshold*1f;
 						
@@ -3342,7 +3335,7 @@ public class GameSetup : MonoBehaviour {
 							compReceiver = i;
 							
 							//Turn CompQB to throw in correct direction
-							ballHolderScript.trans.rotation = Quaternion.LookRotation(passDestination);
+							ballHolderScript.trans.rotation = Quaternion.LookRotation(passDestination - ballHolderScript.trans.position);
 							break;
 						}
 					}

@@ -4,14 +4,14 @@ public class SollaNexScript : MonoBehaviour {
 	
 	public float GetXSlope(float rotation)
 	{
-		// Rotation is in degrees; 57.2957795 is 180/π and converts it to radians. Both slopes are
+		// Rotation is in degrees; dividing by Mathf.Rad2Deg converts it to radians. Both slopes are
 		// negated.
-		return Mathf.Cos(rotation/57.2957795f) * -1f;
+		return Mathf.Cos(rotation/Mathf.Rad2Deg) * -1f;
 	}
 	
 	public float GetZSlope(float rotation)
 	{
-		return Mathf.Sin(rotation/57.2957795f) * -1f;
+		return Mathf.Sin(rotation/Mathf.Rad2Deg) * -1f;
 	}
 	
 	public void FaceDirection(GameObject objectTurning, Vector3 turnTowards)

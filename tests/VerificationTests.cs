@@ -9,7 +9,7 @@ namespace Tests
 {
 	public class VerificationTests
 	{
-		/// <summary>Job 1: the store stand-in refuses the user; with it down the connection error shows; the curtain cannot be clicked past the check; Exit quits.</summary>
+		/// <summary>The purchase check: the store stand-in refuses the user; with it down the connection error shows; the curtain cannot be clicked past the check; Exit quits.</summary>
 		[Fact]
 		public void StoreRefusesThenIsUnreachable()
 		{

@@ -1522,7 +1522,7 @@ public class GameSetup : MonoBehaviour {
 							else {
 								RaycastHit hit;
 								Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-								// Mask -10 sets every layer bit except bits 0 and 2, so those two
+								// Mask -10 sets every layer bit except bits 0 and 3, so those two
 								// layers are skipped by the aim raycast.
 								int mask = -10;
 							
@@ -2136,8 +2136,7 @@ public class GameSetup : MonoBehaviour {
 	/// <summary>
 	/// Picks the computer's defence. It leans toward run defence when the user's recent runs
 	/// outweigh passes, weighting consecutive plays 10 times as much as totals. For example, 2 runs
-	/// in a row plus 5 total gives 12 times... more exactly 2 * 10 + 5 = 25. The leaning choice
-	/// wins 3 times in 4.
+	/// in a row plus 5 in total weigh 2 * 10 + 5 = 25. The leaning choice wins 3 times in 4.
 	/// </summary>
 	private short[][] getDefPlay () {
 		short[][][] playBank;
@@ -2214,27 +2213,26 @@ public class GameSetup : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Picks the computer's offence. uScore is the user's lead, so a positive value means the
-	/// computer is behind.
+	/// Picks the computer's offence. A positive userLead means the computer is behind.
 	/// </summary>
 	private short[][] getOffPlay () {
-		int uScore = userScore - compScore;
+		int userLead = userScore - compScore;
 		int remaining = gameLength - Mathf.CeilToInt(this.clockTimer);
 		float min = (remaining / 60) % 60;
 		
 		if (runningPat) {
-			bool canPlay = false;
+			bool goForTwo = false;
 			
 			// The computer tries for two when down by 2 or 9, and late in the second half also
 			// when down by 5, 12 or 13. Otherwise it kicks the extra point.
-			if (uScore == 2 || uScore == 9) { canPlay = true; }
+			if (userLead == 2 || userLead == 9) { goForTwo = true; }
 			else if (quarter == 2 && min < 2) {
-				if (uScore == 5 || uScore == 12 || uScore == 13) {
-					canPlay = true;
+				if (userLead == 5 || userLead == 12 || userLead == 13) {
+					goForTwo = true;
 				}
 			}
 			
-			if (!canPlay) {
+			if (!goForTwo) {
 				return plays.spc_fieldGoal;
 			}
 		}
@@ -2243,7 +2241,7 @@ public class GameSetup : MonoBehaviour {
 				// On 4th down the computer goes for it only when trailing by more than 3 with
 				// under 2 minutes left in the second half. Otherwise it kicks a field goal beyond
 				// ballOn 28 (inside about the 42-yard line) and punts short of it.
-				if (quarter == 2 && uScore > 3 && min < 2) { }
+				if (quarter == 2 && userLead > 3 && min < 2) { }
 				else {
 					if (ballOn > 28) {
 						return plays.spc_fieldGoal;
@@ -2277,7 +2275,7 @@ public class GameSetup : MonoBehaviour {
 		choice = Random.Range(0, 6);
 		
 		//Force a long pass if far behind, or behind with less than 2 min left in the 2nd half
-		if (uScore > 14 || (uScore > 0 && quarter == 2 && min < 2)) {
+		if (userLead > 14 || (userLead > 0 && quarter == 2 && min < 2)) {
 			playBank = plays.off_long;
 		}
 		else {
@@ -2393,14 +2391,14 @@ public class GameSetup : MonoBehaviour {
 			else { //Computer on offense!
 				if (defPlay == plays.dspc_kickRetLeft || defPlay == plays.dspc_kickRetMid || defPlay == plays.dspc_kickRetRight) {
 					
-					int uScore = userScore - compScore;
+					int userLead = userScore - compScore;
 					int remaining = gameLength - Mathf.CeilToInt(this.clockTimer);
 					float min = (remaining / 60) % 60;
 					
 					onsideKick = false;
 					
 					//Change to an onside kick if the AI is behind with less than 1 min left in the 2nd half
-					if ((uScore > 0 && quarter == 2 && min < 1)) {
+					if ((userLead > 0 && quarter == 2 && min < 1)) {
 						play = plays.spc_onsideKick;
 						onsideKick = true;
 					}
@@ -2429,12 +2427,12 @@ public class GameSetup : MonoBehaviour {
 			// defence play [0][0] and the offence's formation column [3], so the defence lines up
 			// for that formation. Formation rows: 0 is the roster slot, 1 is x, 2 is z (both in
 			// half units), and 3 is per-player info.
-			userFormation = plays.offensiveFormations[(int)play[0][4]];
+			userFormation = plays.offensiveFormations[play[0][4]];
 			compFormation = plays.defensiveFormations[defPlay[0][0], play[0][3]];
 		}
 		else {
-			compFormation = plays.offensiveFormations[(int)play[0][4]];
-			userFormation = plays.defensiveFormations[(int)defPlay[0][0], play[0][3]];
+			compFormation = plays.offensiveFormations[play[0][4]];
+			userFormation = plays.defensiveFormations[defPlay[0][0], play[0][3]];
 		}
 		
 		// A flipped play mirrors every x offset around the hash.
@@ -2777,12 +2775,12 @@ public class GameSetup : MonoBehaviour {
 				
 				// Computer kick power averages the rating with a random 90 - userDifficulty to 98.
 				// Higher userDifficulty widens the spread downward.
-				int diffRange = Random.Range(90 - userDifficulty, 99);
-				power = (power + diffRange) / 2;
+				int powerRoll = Random.Range(90 - userDifficulty, 99);
+				power = (power + powerRoll) / 2;
 				
 				if (playType == PlayType.FG) {
-					float var = userDifficulty / 20f;
-					angle = Random.Range(-2f - var, 2f + var);
+					float spread = userDifficulty / 20f;
+					angle = Random.Range(-2f - spread, 2f + spread);
 				}
 				else {
 					resetIgnoreCollision();	
@@ -2926,9 +2924,7 @@ public class GameSetup : MonoBehaviour {
 	/// hot-route selection open) it tries again. A timeout ends the chain.
 	/// </summary>
 	private IEnumerator AI_SnapBall () {
-		float rng = Random.Range(3.0f, 4.5f);
-		
-		yield return new WaitForSeconds(rng);
+		yield return new WaitForSeconds(Random.Range(3.0f, 4.5f));
 		
 		if (!timeoutCalled && !timeoutCalledP2) {
 			if (allowSnap && !hotRouteScript.selectingHTRec) { snapBall(); }
@@ -3288,13 +3284,11 @@ public class GameSetup : MonoBehaviour {
 						// The lead point is clamped to z 52.5, inside the end zone.
 						if (tempPassDest.z > 52.5f) { tempPassDest = new Vector3(tempPassDest.x, 0f, 52.5f); }
 						
-						float range = threshold*1f;
-						
 						bool openFlag = true;
 						for (int k = 0; k < 11; k++) {
 							if (!curUserScriptRef[k].isBlocking) {
 								float dist2 = Vector3.Distance (tempPassDest, defTeam[k].trans.position);
-								if (dist2 < range) { openFlag = false; break; }
+								if (dist2 < threshold) { openFlag = false; break; }
 							}
 						}
 						
@@ -3404,8 +3398,8 @@ public class GameSetup : MonoBehaviour {
 		playEndType = type;
 		afterPlayTimer = 0;
 		
-		// In the last minute, with the clock still running, the computer uses a timeout when it is
-		// behind... or rather when the user leads, or at any point in the first half.
+		// In the last minute, with the clock still running, the computer uses a timeout when the
+		// user leads, or at any point in the first half.
 		if (runClock && down < 4 && min < 1) {
 			if (userScore > compScore || quarter == 1) {
 				if (PersistentData.pd.quickMatchType != QuickMatchType.PlayerVsPlayer) {
@@ -3532,7 +3526,7 @@ public class GameSetup : MonoBehaviour {
 					announcerScript.PlayMadeTwoPointCon();
 					changePossession(ChangePosType.Kickoff);
 				}
-				else { addScore(6); runningPat = true; ballOn = 40.8f + 0; ballOnHash = 0; }
+				else { addScore(6); runningPat = true; ballOn = 40.8f; ballOnHash = 0; }
 			}
 			else if (playEndType == PlayEndType.MadeFG || runningPat) {
 				changePossession (ChangePosType.Kickoff);
@@ -3754,60 +3748,60 @@ public class GameSetup : MonoBehaviour {
 	public Vector3 findHole () {
 		
 		float lPos = ballOnHash - 4.5f;
-		int[] bumped = new int[31];
+		int[] openWidth = new int[31];
 		
-		for (int i = 0; i < bumped.Length; i++) {
+		for (int i = 0; i < openWidth.Length; i++) {
 			Vector3 rayPos = new Vector3(lPos + i * 0.3f, 1, ballOn - 1f);
 			
 			if (Physics.Raycast (rayPos, Vector3.forward, 3f)) {
-				bumped[i] = 0;
+				openWidth[i] = 0;
 				Debug.DrawLine (rayPos, rayPos + Vector3.forward * 3f, Color.red);
 			}
 			else {
-				bumped[i] = 1; Debug.DrawLine (rayPos, rayPos + Vector3.forward * 3f, new Color(0, 0.75f, 0));
+				openWidth[i] = 1; Debug.DrawLine (rayPos, rayPos + Vector3.forward * 3f, new Color(0, 0.75f, 0));
 			}
 		}
 		
 		// Each run of open rays is rewritten as its length. For example, 0,1,1,1,0 becomes
 		// 0,3,3,3,0, so each index carries its gap width.
-		for (int i = 0; i < bumped.Length; i++) {
-			if (bumped[i] == 0) { continue; }
+		for (int i = 0; i < openWidth.Length; i++) {
+			if (openWidth[i] == 0) { continue; }
 			else {
 				int j = i;
-				while (j+1 < bumped.Length && bumped[j+1] != 0) { j++; }
+				while (j+1 < openWidth.Length && openWidth[j+1] != 0) { j++; }
 				
 				int n = j-i+1; j = i;
-				while (j < i+n) { bumped[j] = n; j++; }
+				while (j < i+n) { openWidth[j] = n; j++; }
 				i = n+i;
 			}
 		}
 		
 		int index = Mathf.FloorToInt((ballHolderScript.trans.position.x - lPos) / 0.3f) + 1;
-		int p = 5; //Can shift up to 5 indexes away (1.5 yards from the QB in either direction)
+		int maxShift = 5; //Can shift up to 5 indexes away (1.5 yards from the QB in either direction)
 		
-		int shiftMin = index - p; int shiftMax = index + p;
+		int shiftMin = index - maxShift; int shiftMax = index + maxShift;
 		if (shiftMin < 0) { shiftMin = 0; }
-		if (shiftMax > bumped.Length - 1) { shiftMax = bumped.Length - 1; }
+		if (shiftMax > openWidth.Length - 1) { shiftMax = openWidth.Length - 1; }
 		
 		int bestIndex = 0; int bestScore = -1000;
 		for (int i = shiftMin; i <= shiftMax; i++) {
 			// The score favours wide gaps close to the carrier: each index of offset costs 1, and
 			// each open ray in the gap adds 1.
-			int score = p - Mathf.Abs(index - i) + bumped[i];
+			int score = maxShift - Mathf.Abs(index - i) + openWidth[i];
 			if (score > bestScore) { bestScore = score; bestIndex = i; }
 		}
 		
 		int startIndex = bestIndex;
 		// Walks left to the first open index of the chosen gap, so the center can be measured from
 		// the gap's left edge.
-		for (int i = bestIndex - 1; i > bestIndex - bumped[bestIndex]; i--) {
-			if (i < 0 || i >= bumped.Length || bumped[i] == 0) { break; } else { startIndex--; }
+		for (int i = bestIndex - 1; i > bestIndex - openWidth[bestIndex]; i--) {
+			if (i < 0 || i >= openWidth.Length || openWidth[i] == 0) { break; } else { startIndex--; }
 		}
 		
-		float shepPos = (lPos + startIndex*0.3f) + (bumped[bestIndex]/2f)*0.3f;
+		float holeX = (lPos + startIndex*0.3f) + (openWidth[bestIndex]/2f)*0.3f;
 		
-		Debug.DrawLine (ballHolderScript.trans.position, new Vector3(shepPos, 0, ballOn), Color.cyan);
-		return new Vector3(shepPos, 0, ballOn-0.1f);
+		Debug.DrawLine (ballHolderScript.trans.position, new Vector3(holeX, 0, ballOn), Color.cyan);
+		return new Vector3(holeX, 0, ballOn-0.1f);
 	}
 	
 	/// <summary>
@@ -4128,9 +4122,7 @@ public class GameSetup : MonoBehaviour {
 	}
 	
 	public void setBallHolder(GameObject go, bool onUserTeam) {
-		int bHolder = getPlayerIndex(go);
-		
-		setBallHolder(bHolder, onUserTeam);
+		setBallHolder(getPlayerIndex(go), onUserTeam);
 	}
 	
 	/// <summary>

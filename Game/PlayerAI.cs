@@ -179,8 +179,8 @@ public class PlayerAI : MonoBehaviour {
 		// Body size maps linearly onto scale: 170 lb and 66 in give 0.9, 330 lb and 82 in give
 		// 1.1. Values outside those ranges push scale below 0.9 or above 1.1, with nothing
 		// clamping them.
-		float weightFact = (float)(weight - 170)/(float)(330 - 170) * 0.2f;
-		float heightFact = (float)(height - 66)/(float)(82 - 66) * 0.2f;
+		float weightFact = (float)(weight - 170)/(330 - 170) * 0.2f;
+		float heightFact = (float)(height - 66)/(82 - 66) * 0.2f;
 		playerTrans.localScale = new UnityEngine.Vector3(0.9f + weightFact, 0.9f + heightFact, 0.9f + weightFact);
 	}
 	
@@ -256,8 +256,8 @@ public class PlayerAI : MonoBehaviour {
 	}
 	
 	private void setRotation () {
-		Vector3 _target = new Vector3(target.x, 0, target.z);
-		Vector3 targetDir = _target - trans.position;
+		Vector3 flatTarget = new Vector3(target.x, 0, target.z);
+		Vector3 targetDir = flatTarget - trans.position;
 		if(targetDir != UnityEngine.Vector3.zero) {
 			Quaternion targetRotation = Quaternion.LookRotation(targetDir, UnityEngine.Vector3.up);
 			float smooth = turnSmoothing;
@@ -409,11 +409,9 @@ public class PlayerAI : MonoBehaviour {
 			} else if (checkForApplyTackle()) {
 			} else if (killBH && mainScript.ballHolder != null && !isBlocking) {
 				float bhDist = Vector3.Distance(trans.position, mainScript.ballHolderScript.trans.position);
-				float interceptDist;
 				if(mainScript.ballHolderScript.rigidbd.velocity == UnityEngine.Vector3.zero) {
 					target = mainScript.ballHolderScript.trans.position;
 				} else {
-					interceptDist = bhDist;
 					UnityEngine.Vector3 diffVec = trans.position - mainScript.ballHolderScript.trans.position;
 					// A negative dot means the defender is behind the carrier's facing. The aim
 					// point then leads the carrier by 40% of the gap plus half the gap downfield;
@@ -422,9 +420,9 @@ public class PlayerAI : MonoBehaviour {
 					float dotProd = UnityEngine.Vector3.Dot(mainScript.ballHolderScript.trans.forward, diffVec);
 					if(dotProd < 0) {
 						//BH facing away from defender 
-						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * interceptDist * 0.4f) + (UnityEngine.Vector3.forward * interceptDist * 0.5f);
+						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * bhDist * 0.4f) + (UnityEngine.Vector3.forward * bhDist * 0.5f);
 					} else {
-						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * interceptDist * 0.6f);
+						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * bhDist * 0.6f);
 					}
 				}
 				
@@ -641,12 +639,12 @@ public class PlayerAI : MonoBehaviour {
 						}
 					}
 					
-					UnityEngine.Vector3 tacklePlayer = (trans.position - mainScript.ballHolderScript.trans.position);
-					tacklePlayer.Normalize();
+					UnityEngine.Vector3 toTackler = (trans.position - mainScript.ballHolderScript.trans.position);
+					toTackler.Normalize();
 					
 					// savedDot near -1 means the tackler was in front of the carrier's facing,
 					// near +1 means behind it; between those the yaw angles pick a side tackle.
-					savedDot = UnityEngine.Vector3.Dot(mainScript.ballHolderScript.trans.forward, tacklePlayer);
+					savedDot = UnityEngine.Vector3.Dot(mainScript.ballHolderScript.trans.forward, toTackler);
 					savedTackleAng = trans.rotation.eulerAngles.y;
 					savedBHAng = mainScript.ballHolderScript.trans.rotation.eulerAngles.y;
 					
@@ -685,17 +683,17 @@ public class PlayerAI : MonoBehaviour {
 						// Window from the carrier's yaw +10 to +180, wrapped into 0..360. Example:
 						// carrier 300 gives 310..120, which wraps, so the > && <= test can never
 						// hold and type 3 is always used for such angles.
-						float custMax = savedBHAng + 10;
-						if(custMax > 360) {
-							custMax -= 360;
+						float windowStart = savedBHAng + 10;
+						if(windowStart > 360) {
+							windowStart -= 360;
 						}
 						
-						float custMin = savedBHAng + 180;
-						if(custMin > 360) {
-							custMin -= 360;
+						float windowEnd = savedBHAng + 180;
+						if(windowEnd > 360) {
+							windowEnd -= 360;
 						}
 						
-						if(savedTackleAng > custMax && savedTackleAng <= custMin) {
+						if(savedTackleAng > windowStart && savedTackleAng <= windowEnd) {
 							mainScript.ballHolderScript.setTackleType(2);
 						} else {
 							mainScript.ballHolderScript.setTackleType(3);
@@ -970,17 +968,17 @@ public class PlayerAI : MonoBehaviour {
 					mainScript.ballHolderScript.setTackleType(5);
 				} else {
 					PlaySound(1);
-					float custMax = savedBHAng + 10;
-					if(custMax > 360) {
-						custMax -= 360;
+					float windowStart = savedBHAng + 10;
+					if(windowStart > 360) {
+						windowStart -= 360;
 					}
 					
-					float custMin = savedBHAng + 180;
-					if(custMin > 360) {
-						custMin -= 360;
+					float windowEnd = savedBHAng + 180;
+					if(windowEnd > 360) {
+						windowEnd -= 360;
 					}
 					
-					if(savedTackleAng > custMax && savedTackleAng <= custMin) {
+					if(savedTackleAng > windowStart && savedTackleAng <= windowEnd) {
 						mainScript.ballHolderScript.setTackleType(2);
 					} else {
 						mainScript.ballHolderScript.setTackleType(3);
@@ -990,18 +988,16 @@ public class PlayerAI : MonoBehaviour {
 				mainScript.endPlay(PlayEndType.Tackle);
 			} else if(mainScript.ballHolder != null) {
 				float bhDist = Vector3.Distance(trans.position, mainScript.ballHolderScript.trans.position);
-				float interceptDist;
 				if(mainScript.ballHolderScript.rigidbd.velocity == UnityEngine.Vector3.zero) {
 					target = mainScript.ballHolderScript.trans.position;
 				} else {
-					interceptDist = bhDist;
 					UnityEngine.Vector3 diffVec = trans.position - mainScript.ballHolderScript.trans.position;
 					float dotProd = UnityEngine.Vector3.Dot(mainScript.ballHolderScript.trans.forward, diffVec);
 					if(dotProd < 0) {
 						//BH facing away from defender
-						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * interceptDist * 0.4f) + (UnityEngine.Vector3.back * interceptDist * 0.5f);
+						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * bhDist * 0.4f) + (UnityEngine.Vector3.back * bhDist * 0.5f);
 					} else {
-						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * interceptDist * 0.6f);
+						target = mainScript.ballHolderScript.trans.position + (mainScript.ballHolderScript.trans.forward * bhDist * 0.6f);
 					}
 				}
 				
@@ -1096,8 +1092,8 @@ public class PlayerAI : MonoBehaviour {
 		// advances pathIndex by 3. With p[0] holding blockType, the first triple starts at index
 		// 1.
 		if(!reachedGoal && (!mainScript.turnover)) {
-			float a = UnityEngine.Vector3.Distance(trans.position, target);
-			if(a > .25f) {
+			float distToTarget = UnityEngine.Vector3.Distance(trans.position, target);
+			if(distToTarget > .25f) {
 				v = 1;
 			} else {
 				if(forceMove) {
@@ -1138,7 +1134,7 @@ public class PlayerAI : MonoBehaviour {
 						// Bounds are not checked here: pathIndex + 2 must be inside path whenever
 						// pathIndex is below its length, so route arrays must be 1 + 3n long.
 						speedMod = path[pathIndex + 2] * 0.1f;
-						target = new Vector3((((float)path[pathIndex]) * 0.5f) * flipVal + mainScript.ballOnHash, 0, (((float)path[pathIndex + 1]) * 0.5f) + mainScript.ballOn);
+						target = new Vector3((path[pathIndex] * 0.5f) * flipVal + mainScript.ballOnHash, 0, (path[pathIndex + 1] * 0.5f) + mainScript.ballOn);
 					}
 				}
 			}
@@ -1265,22 +1261,22 @@ public class PlayerAI : MonoBehaviour {
 		}	
 						
 		float minDist = 3f;
-		Vector3 landingPos = UnityEngine.Vector3.zero;
+		Vector3 firstRusherPos = UnityEngine.Vector3.zero;
 			for(int i = 0; i < 11; i++) {
 				if(checkedArray[i].isBlocking == false) {
 					if(checkedArray[i].trans.position.z < mainScript.ballOn + .2f) {
 						float passRushDist = Vector3.Distance(checkedArray[i].trans.position, trans.position);
 						if(passRushDist < minDist) {
-							if(landingPos == UnityEngine.Vector3.zero) {
-								landingPos = checkedArray[i].trans.position;
+							if(firstRusherPos == UnityEngine.Vector3.zero) {
+								firstRusherPos = checkedArray[i].trans.position;
 							} else {
 								UnityEngine.Vector3 passRushPos = checkedArray[i].trans.position;
 								
-								if(landingPos.x < trans.position.x) {
+								if(firstRusherPos.x < trans.position.x) {
 									if(passRushPos.x > trans.position.x) {
 										return UnityEngine.Vector3.back;
 									}
-								} else if (landingPos.x > trans.position.x) {
+								} else if (firstRusherPos.x > trans.position.x) {
 									if(passRushPos.x < trans.position.x) {	
 										return UnityEngine.Vector3.back;
 									}
@@ -1291,7 +1287,7 @@ public class PlayerAI : MonoBehaviour {
 				}
 			}
 					
-			return landingPos;
+			return firstRusherPos;
 	}
 	
 	/// <summary>
@@ -1311,22 +1307,22 @@ public class PlayerAI : MonoBehaviour {
 		if(mainScript.turnover) {
 			minDist = 5;	
 		}
-		Vector3 landingPos = UnityEngine.Vector3.zero;
+		Vector3 firstTacklerPos = UnityEngine.Vector3.zero;
 			for(int i = 0; i < 11; i++) {
 				if(checkedArray[i].isBlocking == false) {
 					if((checkedArray[i].trans.position.z > trans.position.z && !mainScript.turnover) || (checkedArray[i].trans.position.z < trans.position.z && mainScript.turnover)) {
 						float tackleDist = Vector3.Distance(checkedArray[i].trans.position, trans.position);
 						if(tackleDist < minDist) {
-							if(landingPos == UnityEngine.Vector3.zero) {
-								landingPos = checkedArray[i].trans.position;
+							if(firstTacklerPos == UnityEngine.Vector3.zero) {
+								firstTacklerPos = checkedArray[i].trans.position;
 							} else {
 								UnityEngine.Vector3 tacklePos = checkedArray[i].trans.position;
 								
-								if(landingPos.x < trans.position.x) {
+								if(firstTacklerPos.x < trans.position.x) {
 									if(tacklePos.x > trans.position.x) {
 											return UnityEngine.Vector3.zero;
 									}
-								} else if (landingPos.x > trans.position.x) {
+								} else if (firstTacklerPos.x > trans.position.x) {
 									if(tacklePos.x < trans.position.x) {	
 											return UnityEngine.Vector3.zero;
 									}
@@ -1337,7 +1333,7 @@ public class PlayerAI : MonoBehaviour {
 				}
 			}
 					
-			return landingPos;
+			return firstTacklerPos;
 	}
 	
 	/// <summary>
@@ -1364,7 +1360,7 @@ public class PlayerAI : MonoBehaviour {
 		}
 		
 		float minDist = 3;
-		float prevBestChoice = 100;
+		float bestDist = 100;
 		Transform bestChoice = null;
 		
 		for(int i = 0; i < 11; i++) {
@@ -1372,11 +1368,11 @@ public class PlayerAI : MonoBehaviour {
 			PlayerAI playerChecked = checkedArray[i];
 			float currDist = Vector3.Distance(trans.position, playerChecked.trans.position);
 			
-			if(currDist < minDist && currDist < prevBestChoice && playerChecked.gameObject != inBlockWith && !playerChecked.isBlocking) {
+			if(currDist < minDist && currDist < bestDist && playerChecked.gameObject != inBlockWith && !playerChecked.isBlocking) {
 				if(playerChecked.defType == 3 || mainScript.convergeOnBall) {
 					if(playerChecked.tackleType == 0) {
 						bestChoice = playerChecked.trans;
-						prevBestChoice = currDist;
+						bestDist = currDist;
 					}
 				}
 			}
@@ -1384,7 +1380,7 @@ public class PlayerAI : MonoBehaviour {
 		if(bestChoice == null) {
 			return UnityEngine.Vector3.zero;	
 		}
-		return (bestChoice.position + (bestChoice.forward.normalized * prevBestChoice * 0.8f));
+		return (bestChoice.position + (bestChoice.forward.normalized * bestDist * 0.8f));
 	}
 	
 	/// <summary>
@@ -1434,8 +1430,7 @@ public class PlayerAI : MonoBehaviour {
 			offBlk = defBrk+1;
 		}
 		
-		int moreSecondsRequired = offBlk - defBrk;
-		return custGlobalAdj + (moreSecondsRequired*2);
+		return custGlobalAdj + ((offBlk - defBrk)*2);
 	}
 	
 	/// <summary>
@@ -1444,15 +1439,15 @@ public class PlayerAI : MonoBehaviour {
 	/// user tackler, giving 20%.
 	/// </summary>
 	private bool breakTackle(int tackleBreak, int tackle) {
-		int ran;
+		int breakChance;
 		if(onUserTeam) {
-			ran = (int)Mathf.Max((tackleBreak/6.0f), ((tackleBreak-tackle)*2.5f)) - mainScript.difficulty - (mainScript.samePlayCounter*4);	
+			breakChance = (int)Mathf.Max((tackleBreak/6.0f), ((tackleBreak-tackle)*2.5f)) - mainScript.difficulty - (mainScript.samePlayCounter*4);	
 		} else {
-			ran = (int)Mathf.Max((tackleBreak/6.0f), ((tackleBreak-tackle)*2.5f)) + (mainScript.difficulty - 7);
-			ran += (int)((mainScript.compScore - mainScript.userScore)/1.5f);
+			breakChance = (int)Mathf.Max((tackleBreak/6.0f), ((tackleBreak-tackle)*2.5f)) + (mainScript.difficulty - 7);
+			breakChance += (int)((mainScript.compScore - mainScript.userScore)/1.5f);
 		}
 		
-		return (Random.Range(0, 100) < ran);
+		return (Random.Range(0, 100) < breakChance);
 	}
 	
 	/// <summary>
@@ -1593,7 +1588,7 @@ public class PlayerAI : MonoBehaviour {
 		path = p;
 		pathIndex = 1;
 		blockType = p[0];
-		target = new Vector3((((float)path[1] * 0.5f) * flipVal) + mainScript.ballOnHash, 0, (((float)path[2] * 0.5f)) + mainScript.ballOn);
+		target = new Vector3(((path[1] * 0.5f) * flipVal) + mainScript.ballOnHash, 0, (path[2] * 0.5f) + mainScript.ballOn);
 		speedMod = path[3] * 0.1f;
 		caughtAnim = false;
 		
@@ -1609,7 +1604,7 @@ public class PlayerAI : MonoBehaviour {
 	public void SetRecPath(short[] p) {
 			blockType = p[0];
 			path = p;
-			target = new Vector3((((float)path[1] * 0.5f) * flipVal) + mainScript.ballOnHash, 0, (((float)path[2] * 0.5f)) + mainScript.ballOn);
+			target = new Vector3(((path[1] * 0.5f) * flipVal) + mainScript.ballOnHash, 0, (path[2] * 0.5f) + mainScript.ballOn);
 			speedMod = path[3] * 0.1f;
 	}
 	

@@ -119,7 +119,7 @@ public class CameraMovement : MonoBehaviour
     void FixedUpdate()
     {
         // Follows the ball holder when someone has the ball, otherwise the ball itself.
-        target = setCamTargetTrans();
+        target = getCamTargetTrans();
 
         if (cameraType == CameraType.Coach) {
             newPos = target.position + relCameraPos * 0.8f;
@@ -136,10 +136,9 @@ public class CameraMovement : MonoBehaviour
             // While a shake runs, every other branch is skipped, so newPos keeps its last value
             // and the Lerp below keeps pulling toward it while the shake jitters the position.
             if(doShake) {
-                float shakeCalc = 1.5f;
                 // Amplitude fades linearly as shakeTime counts down; with duration 0.5 and 0.25 s
                 // left, the offset is scaled by 0.5. A duration of zero divides by zero.
-                shakeCalc = shakeTime/shakeDur;
+                float shakeCalc = shakeTime/shakeDur;
 
                 var shakePos = trans.position + Random.insideUnitSphere * shakeMagn * shakeCalc;
                 trans.position = Vector3.SmoothDamp(trans.position, shakePos,
@@ -179,7 +178,7 @@ public class CameraMovement : MonoBehaviour
         }
     }
 
-    Transform setCamTargetTrans()
+    Transform getCamTargetTrans()
     {
         if (mainScript.ballHolder != null) {
             return mainScript.ballHolderScript.trans;

@@ -602,47 +602,47 @@ public class HUDScript : MonoBehaviour {
 		// Zero attempts shows 0%, not a division by zero. 2 of 3 rounds to 67%.
 		if (mainScript.qbAtt > 0)
 		{
-			temp = Mathf.RoundToInt( (float)mainScript.qbComp / (float)mainScript.qbAtt * 100f );
+			temp = Mathf.RoundToInt( (float)mainScript.qbComp / mainScript.qbAtt * 100f );
 		}
 		qbAccur.text = temp.ToString() + "%";
 		qbYards.text = mainScript.uPassYards.ToString();
 		qbTDs.text = mainScript.qbTDs.ToString();
 		qbInts.text = mainScript.qbInts.ToString();
 		
-		float attempts = (float)mainScript.qbAtt;
-		float rateInt = 0f;
+		float attempts = mainScript.qbAtt;
+		float rating = 0f;
 		// Each of the four terms is clamped to 0..2.375, so no single stat can drag the rating
 		// below 0 or push it past its share. With no attempts the rating stays 0 rather than
 		// dividing by zero.
 		if (attempts > 0f)
 		{
 			//COMP%
-			float compPerc = (float)mainScript.qbComp/attempts - 0.3f;
+			float compPerc = mainScript.qbComp/attempts - 0.3f;
 			compPerc /= 0.2f;
 			if (compPerc > 2.375f) compPerc = 2.375f;
 			else if (compPerc < 0f) compPerc = 0f;
 			//Y/A
-			float yPerA = (float)mainScript.uPassYards/attempts - 3f;
+			float yPerA = mainScript.uPassYards/attempts - 3f;
 			yPerA /= 4f;
 			if (yPerA > 2.375f) yPerA = 2.375f;
 			else if (yPerA < 0f) yPerA = 0f;
 			//TD%
-			float tdPerc = (float)mainScript.qbTDs/attempts;
+			float tdPerc = mainScript.qbTDs/attempts;
 			tdPerc /= 0.05f;
 			if (tdPerc > 2.375f) tdPerc = 2.375f;
 			else if (tdPerc < 0f) tdPerc = 0f;
 			//Int%
-			float intPerc = (float)mainScript.qbInts/attempts;
+			float intPerc = mainScript.qbInts/attempts;
 			intPerc = 0.095f - intPerc;
 			intPerc /= 0.04f;
 			if (intPerc > 2.375f) intPerc = 2.375f;
 			else if (intPerc < 0f) intPerc = 0f;
 			//rating
-			rateInt = compPerc + yPerA + tdPerc + intPerc;
-			rateInt *= 100f;
-			rateInt /= 6f;
+			rating = compPerc + yPerA + tdPerc + intPerc;
+			rating *= 100f;
+			rating /= 6f;
 		}
-		qbRating.text = Mathf.RoundToInt(rateInt).ToString();
+		qbRating.text = Mathf.RoundToInt(rating).ToString();
 		
 		//defense
 		for (int j = 0; j < 14; j++)
@@ -672,15 +672,15 @@ public class HUDScript : MonoBehaviour {
 		int temp = 0;
 		if (mainScript.qbAttP2 > 0)
 		{
-			temp = Mathf.RoundToInt( (float)mainScript.qbCompP2 / (float)mainScript.qbAttP2 * 100f );
+			temp = Mathf.RoundToInt( (float)mainScript.qbCompP2 / mainScript.qbAttP2 * 100f );
 		}
 		qbAccur.text = temp.ToString() + "%";
 		qbYards.text = mainScript.cPassYards.ToString();
 		qbTDs.text = mainScript.qbTDsP2.ToString();
 		qbInts.text = mainScript.qbIntsP2.ToString();
 		
-		float attempts = (float)mainScript.qbAttP2;
-		float rateInt = 0f;
+		float attempts = mainScript.qbAttP2;
+		float rating = 0f;
 		// Same rating formula as SetPlayerStats, fed with the P2 counters and the computer-side
 		// passing yards.
 		if (attempts > 0f)
@@ -691,27 +691,27 @@ public class HUDScript : MonoBehaviour {
 			if (compPerc > 2.375f) compPerc = 2.375f;
 			else if (compPerc < 0f) compPerc = 0f;
 			//Y/A
-			float yPerA = (float)mainScript.cPassYards/attempts - 3f;
+			float yPerA = mainScript.cPassYards/attempts - 3f;
 			yPerA /= 4f;
 			if (yPerA > 2.375f) yPerA = 2.375f;
 			else if (yPerA < 0f) yPerA = 0f;
 			//TD%
-			float tdPerc = (float)mainScript.qbTDsP2/attempts;
+			float tdPerc = mainScript.qbTDsP2/attempts;
 			tdPerc /= 0.05f;
 			if (tdPerc > 2.375f) tdPerc = 2.375f;
 			else if (tdPerc < 0f) tdPerc = 0f;
 			//Int%
-			float intPerc = (float)mainScript.qbIntsP2/attempts;
+			float intPerc = mainScript.qbIntsP2/attempts;
 			intPerc = 0.095f - intPerc;
 			intPerc /= 0.04f;
 			if (intPerc > 2.375f) intPerc = 2.375f;
 			else if (intPerc < 0f) intPerc = 0f;
 			//rating
-			rateInt = compPerc + yPerA + tdPerc + intPerc;
-			rateInt *= 100f;
-			rateInt /= 6f;
+			rating = compPerc + yPerA + tdPerc + intPerc;
+			rating *= 100f;
+			rating /= 6f;
 		}
-		qbRating.text = Mathf.RoundToInt(rateInt).ToString();
+		qbRating.text = Mathf.RoundToInt(rating).ToString();
 		
 		//defense
 		for (int j = 0; j < 14; j++)

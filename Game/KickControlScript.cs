@@ -88,16 +88,16 @@ public class KickControlScript : MonoBehaviour {
 	public int getKickState(){return kickState;}
 	public float getKickPower()
 	{
-		float fTemp = Mathf.Abs(powerBar.transform.localPosition.y)-110;
-		return (124f-fTemp)/1.24f;
+		float belowTop = Mathf.Abs(powerBar.transform.localPosition.y)-110;
+		return (124f-belowTop)/1.24f;
 	}
 	public float getKickAngle()
 	{
-		float fTemp = aimBar.transform.eulerAngles.z;
-		float fTemp2 = fTemp*-1f;
-		if (fTemp > 50)
-			fTemp2 = 360-fTemp;
-		return fTemp2;
+		float zAngle = aimBar.transform.eulerAngles.z;
+		float angle = zAngle*-1f;
+		if (zAngle > 50)
+			angle = 360-zAngle;
+		return angle;
 	}
 	public void activate()
 	{

@@ -57,8 +57,8 @@ public class AchievementManager : MonoBehaviour
 	
 	public void EarnAchievement(int i)
 	{
-		// Nothing is saved or reported when quickMatchType is 0.
-		if (PersistentData.pd.quickMatchType == 0)
+		// Nothing is saved or reported in a two-player match.
+		if (PersistentData.pd.quickMatchType == QuickMatchType.PlayerVsPlayer)
 			return;
 		
 		PlayerPrefs.SetInt("a" + i, 1);

@@ -35,7 +35,7 @@ public class AudioModManager : MonoBehaviour {
 		audioDict.Add ("firstdowngoal", new AudioObject ("firstGoal"));
 		audioDict.Add ("firstkickoff", new AudioObject ("firstKickoff"));
 		audioDict.Add ("fourthdown", new AudioObject ("fourthDown"));
-		audioDict.Add ("fourthdownlong", new AudioObject ("fouthLong"));
+		audioDict.Add ("fourthdownlong", new AudioObject ("fourthLong"));
 		audioDict.Add ("fourthdownshort", new AudioObject ("fourthShort"));
 		audioDict.Add ("fumble", new AudioObject ("fumble"));
 		audioDict.Add ("gameintro", new AudioObject ("gameIntro"));
@@ -304,10 +304,8 @@ public class AudioModManager : MonoBehaviour {
 		//traverse each Key under audioDict, get the AudioObject 
 		foreach (KeyValuePair<string, AudioObject> ao in audioDict)
 		{
-			//get the path
-			String localPath = audioDict[ao.Key].localPath;
 			//grab each file name from the directory audioPath
-			filePath = (audioPath + localPath + "/" + ao.Key + "/");
+			filePath = (audioPath + ao.Value.localPath + "/" + ao.Key + "/");
 			var info = new DirectoryInfo(filePath);
 			//A category without a folder keeps the clips it has
 			if (!info.Exists)

@@ -33,13 +33,13 @@ public class ControllerManagerSeasonSelect : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (allowMove) {
-            float ver_1Axis = GameInput.Vertical_1.GetAxis();
+            float vAxis = GameInput.Vertical_1.GetAxis();
             // Down moves toward slot 3 and up toward slot 1. The 0.25 dead zone ignores stick
             // drift.
-            if (ver_1Axis < -0.25f) {
+            if (vAxis < -0.25f) {
                 MoveDown();
             }
-            else if (ver_1Axis > 0.25f) {
+            else if (vAxis > 0.25f) {
                 MoveUp();
             }
         }

@@ -127,19 +127,19 @@ public class HotRouteScript : MonoBehaviour {
 		}
 
 		short[] path = new short[hotRoutes[i].Length];
-		float targetDepth = validRec[activeRec].trans.position.x * 2 - (gameScript.ballOnHash * 2);
+		float recOffsetX = validRec[activeRec].trans.position.x * 2 - (gameScript.ballOnHash * 2);
 		// load in the path
 		for (int i1 = 0; i1 < path.Length; i1++) {
 			path[i1] = hotRoutes[i][i1];
 		}
 		// adjust the angles according to the position and the hash
 		for (int i2 = 1; i2 < path.Length; i2+=3) {
-			short dep = hotRoutes[i][i2];
+			short routeX = hotRoutes[i][i2];
 			// if is in right hashmark, flip everything
-			if (targetDepth > 0) {
-				dep *= -1;
+			if (recOffsetX > 0) {
+				routeX *= -1;
 			}
-			path[i2] = (short)((dep+targetDepth) * validRec[activeRec].flipVal);
+			path[i2] = (short)((routeX+recOffsetX) * validRec[activeRec].flipVal);
 		}
 		validRec[activeRec].SetRecPath(path);
 	}

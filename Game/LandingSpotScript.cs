@@ -5,7 +5,7 @@ public class LandingSpotScript : MonoBehaviour
 	
 	public void ShowPassLocation(Vector3 pos)
 	{
-		renderer.material.color = new Color(1, 1, 1, 1);
+		renderer.material.color = Color.white;
 		transform.position = pos;
 		animation.Play();
 	}

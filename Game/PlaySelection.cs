@@ -138,7 +138,6 @@ public class PlaySelection : MonoBehaviour
         else if ( i == 8 )
         {
             formation = plays.kickoffPlays;
-            i = 8;
         }
         SelectOffFormation( i );
         // Formations 7 and 8 have no flipped version, so their flip buttons stay hidden.

@@ -16,9 +16,9 @@ public partial class SplashScript_Legacy : MonoBehaviour
 			{
 				continue;
 			}
-			Transform transform = (Transform)UnityEngine.Object.Instantiate(splash, particles[i].position, Quaternion.identity);
+			Transform splashCopy = (Transform)UnityEngine.Object.Instantiate(splash, particles[i].position, Quaternion.identity);
 			particles[i].energy = 0f;
-			UnityEngine.Object.Destroy(transform.gameObject, 0.5f);
+			UnityEngine.Object.Destroy(splashCopy.gameObject, 0.5f);
 		}
 		// Zeroed energies only take effect once the modified copy is assigned back; without this
 		// the same particles would splash again next frame.

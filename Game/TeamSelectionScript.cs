@@ -438,14 +438,14 @@ public class TeamSelectionScript : MonoBehaviour
 
     private void ClearStars()
     {
-        int num = 0;
+        int starOffset = 0;
 
         if (selectingTeam == 2)
         {
-            num = 5;
+            starOffset = 5;
         }
 
-        for (int i = num; i < (num + 5); i++)
+        for (int i = starOffset; i < (starOffset + 5); i++)
         {
             passingStars[i].SetActive(false);
             rushingStars[i].SetActive(false);
@@ -459,34 +459,34 @@ public class TeamSelectionScript : MonoBehaviour
     {
         ClearStars();
 
-        int num = 0;
+        int starOffset = 0;
 
         if (selectingTeam == 2)
         {
-            num = 5;
+            starOffset = 5;
         }
 
-        for (int j = num; j < PersistentData.pd.teamRatings[i, 0] + num; j++)
+        for (int j = starOffset; j < PersistentData.pd.teamRatings[i, 0] + starOffset; j++)
         {
             passingStars[j].SetActive(true);
         }
 
-        for (int j = num; j < PersistentData.pd.teamRatings[i, 1] + num; j++)
+        for (int j = starOffset; j < PersistentData.pd.teamRatings[i, 1] + starOffset; j++)
         {
             rushingStars[j].SetActive(true);
         }
 
-        for (int j = num; j < PersistentData.pd.teamRatings[i, 2] + num; j++)
+        for (int j = starOffset; j < PersistentData.pd.teamRatings[i, 2] + starOffset; j++)
         {
             rushDefStars[j].SetActive(true);
         }
 
-        for (int j = num; j < PersistentData.pd.teamRatings[i, 3] + num; j++)
+        for (int j = starOffset; j < PersistentData.pd.teamRatings[i, 3] + starOffset; j++)
         {
             passDefStars[j].SetActive(true);
         }
 
-        for (int j = num; j < PersistentData.pd.teamRatings[i, 4] + num; j++)
+        for (int j = starOffset; j < PersistentData.pd.teamRatings[i, 4] + starOffset; j++)
         {
             specialStars[j].SetActive(true);
         }

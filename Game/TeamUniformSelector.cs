@@ -23,9 +23,8 @@ public class TeamUniformSelector : MonoBehaviour
     {
         string team = teams[ i ];
 
-        List<Uniform> unis = Uniform.GetUniformsFor( team );
         // An out-of-range uniformIndex throws; a team folder with no images yields an empty list.
-        return unis[ uniformIndex ];
+        return Uniform.GetUniformsFor( team )[ uniformIndex ];
     }
 
     private void handleTeamSelect()

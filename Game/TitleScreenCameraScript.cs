@@ -23,7 +23,7 @@ public class TitleScreenCameraScript : MonoBehaviour {
 	private void Update()
 	{
         Vector3 daCenter = (sunrise.position + sunset.position) * 0.5f;
-        daCenter -= new Vector3(0, 1, 0);
+        daCenter -= Vector3.up;
         Vector3 riseRelCenter = sunrise.position - daCenter;
         Vector3 setRelCenter = sunset.position - daCenter;
         float fracComplete = (Time.time - startTime) / journeyTime;

@@ -91,8 +91,7 @@ public class Uniform
 
         foreach ( string file in files )
         {
-            Uniform uni = new Uniform( Path.GetFileName( teamDir ), file );
-            unis.Add( uni );
+            unis.Add( new Uniform( Path.GetFileName( teamDir ), file ) );
         }
 
         return unis;
